@@ -124,7 +124,7 @@ namespace App.Connections
                             */
                             if (this.Settings.Data.ConnectionParams.ModeStr != null)
                             {
-                                this.Settings.Data.ConnectionParams.SetPropertyValue(this.Settings.Data.ConnectionParams.ModeStr);
+                                this.Settings.Data.ConnectionParams.ParseMode(this.Settings.Data.ConnectionParams.ModeStr);
                             }
                         }
                         #endregion

@@ -143,7 +143,7 @@ namespace App.Connections
                 }
                 else
                 {
-                    if (connectionList.IsLocalMode())
+                    if (connectionList.IsDemoMode())
                     {
                         if (isStarted && filteredList != null)
                         {
@@ -322,9 +322,9 @@ namespace App.Connections
                         {
                             ConnectedListView.SelectedItem.ToString().Remove(index, StringTable.GetText019().Length);
                         }
-                        if (!connectionList.CloseConnection(ConnectedListView.SelectedItem.ToString()))
+                        if (!connectionList.SaveWindowLayout(ConnectedListView.SelectedItem.ToString()))
                         {
-                            active_connection = connectionList.GetConnectionState(ConnectedListView.SelectedItem.ToString());
+                            active_connection = connectionList.GetConnectionStatus(ConnectedListView.SelectedItem.ToString());
                             if (active_connection[0])
                             {
                                 if (active_connection[1])
@@ -509,7 +509,7 @@ namespace App.Connections
                 {
                     this.SetPanelVisibilityDeferred(false, true, true, true, false);
                 }
-                else if (connectionList.IsLocalMode())
+                else if (connectionList.IsDemoMode())
                 {
                     this.SetPanelVisibilityDeferred(false, true, true, true, false);
                 }
@@ -1068,7 +1068,7 @@ namespace App.Connections
                     connectionList.NumConnections = 1;
                     connectionList.ConnectionID.Clear();
                     ClearConnectedListDeferred();
-                    connectionList.UpdateConnections();
+                    connectionList.RefreshConnections();
                 }
                 else if (name == StringTable.GetText005())
                 {
@@ -1077,18 +1077,18 @@ namespace App.Connections
                     connectionList.NumConnections = 1;
                     connectionList.ConnectionID.Clear();
                     ClearConnectedListDeferred();
-                    connectionList.UpdateConnections();
+                    connectionList.RefreshConnections();
                 }
                 else
                 {
-                    connectionList.CloseConnection(name);
+                    connectionList.SaveWindowLayout(name);
                     connectionList.ConnectionID.Remove(name);
                 }
                 if (logOut)
                 {
                     connectionList.ResetSession();
                     connectionList.Boxilla.LogOut();
-                    connectionList.UpdateConnections();
+                    connectionList.RefreshConnections();
                 }
                 if (restart && this.isRunning)
                 {

@@ -46,7 +46,7 @@ namespace App.Connections
 
             internal async Task<bool> ValidateAsync()
             {
-                return await Form.connectionList.CheckConnectionAsync(userName, Form.connectionList.GetConnectionSettings(userName));
+                return await Form.connectionList.RegisterConnectionAsync(userName, Form.connectionList.GetConnectionId(userName));
             }
         }
 
@@ -110,7 +110,7 @@ namespace App.Connections
                 }
                 if (activeCount > 0)
                 {
-                    connectionList.ConnectAsync();
+                    connectionList.CheckHeartbeatAsync();
                 }
                 // When idle, the session is paused. It is resumed and reconnected only while the
                 // inactivity limit is not reached, and otherwise stays paused.
@@ -154,7 +154,7 @@ namespace App.Connections
                     if (connectionList.ActiveConnections[i].ConnectionName.Equals(connectionName)
                         || connectionList.ActiveConnections[i].ConnectionName.Equals(connectionName + StringTable.GetText019()))
                     {
-                        await connectionList.ConnectAsync(connectionName, connectionList.GetConnectionSettings(connectionName), reconnectAttempt);
+                        await connectionList.HandleHeartbeatAsync(connectionName, connectionList.GetConnectionId(connectionName), reconnectAttempt);
                         break;
                     }
                 }

@@ -1092,6 +1092,69 @@ namespace App.Connections
         }
 
         /// <summary>
+        /// Determine if the connections come from a signed-in Boxilla API server session.
+        /// </summary>
+        /// <returns>true - server mode; false - demo mode or not signed in</returns>
+        public bool IsBoxillaMode()
+        {
+            return !this.IsDemoMode() && this.IsLoggedIn();
+        }
+
+        /// <summary>
+        /// Determine if this client runs in a shared (terminal server) Windows session.
+        /// </summary>
+        /// <returns>true - shared session; false - console session</returns>
+        public bool IsSharedSession()
+        {
+            return SystemInformation.TerminalServerSession;
+        }
+
+        /// <summary>
+        /// Determine if a connection is still being started.
+        /// </summary>
+        /// <returns>true - a connect task is running; false - none is</returns>
+        public bool IsBusy()
+        {
+            return this.Tasks.Exists(task => !task.IsCompleted);
+        }
+
+        /// <summary>
+        /// Determine if the signed-in server session has lost its contact with the server.
+        /// </summary>
+        /// <returns>true - idle; false - active, or not in server mode</returns>
+        public bool IsIdle()
+        {
+            return this.IsBoxillaMode() && !this.IsSessionActive();
+        }
+
+        /// <summary>
+        /// Configure the server connection again from the saved server address.
+        /// </summary>
+        /// <returns>true - configured; false - failure</returns>
+        public async Task<bool> ReconnectAsync()
+        {
+            string address = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.BoxillaIPAddress));
+            return await this.ConnectWithLicenseAsync(address, 0, true);
+        }
+
+        /// <summary>
+        /// Check the connectivity to the API server while in server mode.
+        /// </summary>
+        public async Task RefreshAsync()
+        {
+            if (this.IsBoxillaMode())
+                await this.CheckHeartbeatAsync();
+        }
+
+        /// <summary>
+        /// Drop the connections whose client process has exited.
+        /// </summary>
+        public void UpdateActiveConnections()
+        {
+            this.ActiveConnections.RemoveAll(connection => connection.IsExited());
+        }
+
+        /// <summary>
         /// Retrieve the demo connection list.
         /// </summary>
         /// <returns>List of strings, each a username.</returns>
@@ -1122,7 +1185,7 @@ namespace App.Connections
         /// <summary>
         /// Rebuild the connection list from the demo mode or the API server session.
         /// </summary>
-        private void RefreshConnections()
+        public void RefreshConnections()
         {
             try
             {

@@ -14,6 +14,7 @@ using System.Web;
 using System.Windows.Forms;
 using Localization;
 using Org.BouncyCastle.Crypto.Tls;
+using CertificateRequest = Org.BouncyCastle.Crypto.Tls.CertificateRequest;
 using Org.BouncyCastle.Security;
 using Timer = System.Timers.Timer;
 
@@ -3395,6 +3396,42 @@ namespace App.Connections
 			LicenseCount = 0;
 
 			Logger.AppLogger.LogDebug(StringTable.GetText117());
+		}
+
+		/// <summary>
+		/// Stop both timers while the session is paused.
+		/// </summary>
+		public
+			void Pause()
+		{
+			StopConnectivityTimer();
+
+			StopInactivityTimer();
+		}
+
+		/// <summary>
+		/// Start the timers again after a pause.
+		/// </summary>
+		public
+			void Resume()
+		{
+			Start_Boxilla_Connectivity_Check_Timer();
+
+			if (LogInSuccessful)
+			{
+				Start_Inactivity_Timer();
+			}
+		}
+
+		/// <summary>
+		/// End the signed-in state locally after the session has expired or been closed.
+		/// </summary>
+		public
+			void LogOut()
+		{
+			Pause();
+
+			LogInSuccessful = false;
 		}
 
 		#endregion TIDY-UP METHODS

@@ -195,7 +195,7 @@ namespace App.Connections
             {
                 // Errors are logged and end here, since OnLoginClick is async void and nothing
                 // above it could catch them.
-                Logger.Error((object)(StringTable.GetString894() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetString894() + ((object)ex).ToString()));
             }
         }
 
@@ -216,7 +216,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
             }
         }
 
@@ -228,7 +228,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
             }
         }
 
@@ -248,7 +248,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetText187() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetText187() + ((object)ex).ToString()));
             }
         }
 
@@ -280,7 +280,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetText188() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetText188() + ((object)ex).ToString()));
             }
         }
 
@@ -297,7 +297,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetText189() + ((object)ex).ToString()));
+                Logger.AppLogger.Error((object)(StringTable.GetText189() + ((object)ex).ToString()));
             }
         }
 
@@ -309,9 +309,9 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.Error((object)(StringTable.GetText190() + ex.Source));
-                Logger.LogDebug(ex.StackTrace);
-                Logger.LogDebug(ex.Message);
+                Logger.AppLogger.Error((object)(StringTable.GetText190() + ex.Source));
+                Logger.AppLogger.LogDebug(ex.StackTrace);
+                Logger.AppLogger.LogDebug(ex.Message);
             }
         }
 
