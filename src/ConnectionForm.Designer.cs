@@ -139,7 +139,6 @@ namespace App.Connections
                     }
                     serverListBox.Sorted = true;
                     serverListBox.ListBox.Sorted = true;
-                    ConnectionListView.Sorted = true;
                 }
                 else
                 {
@@ -158,7 +157,6 @@ namespace App.Connections
                         }
                         serverListBox.Sorted = true;
                         serverListBox.ListBox.Sorted = true;
-                        ConnectionListView.Sorted = true;
                     }
                 }
             }
@@ -193,22 +191,16 @@ namespace App.Connections
             serverListBox.DataSource = null;
             serverListBox.DataSource = AvailableList;
             serverListBox.Refresh();
-            ConnectionListView.DataSource = null;
-            ConnectionListView.DataSource = AvailableList;
-            ConnectionListView.Refresh();
         }
 
         private void UnbindAvailableList()
         {
-            ConnectionListView.DataSource = null;
-            ConnectionListView.Refresh();
+            serverListBox.DataSource = null;
+            serverListBox.Refresh();
         }
 
         private void BindConnectedLists()
         {
-            clientListBox.DataSource = null;
-            clientListBox.DataSource = ConnectedList;
-            clientListBox.Refresh();
             ConnectedListView.DataSource = null;
             ConnectedListView.DataSource = ConnectedList;
             ConnectedListView.Refresh();

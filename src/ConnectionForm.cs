@@ -36,7 +36,10 @@ namespace App.Connections
         {
             None = 0,
             Demo = 1,
-            Live = 2
+            Live = 2,
+            Disconnected = 3,
+            Connected = 4,
+            Closed = 5
         }
 
         private sealed class ConnectionValidator
@@ -63,7 +66,7 @@ namespace App.Connections
                 {
                     // Only the first entry equal to the selection is used, because every path
                     // below ends with break. A null selection throws here and is caught below.
-                    if (!availableListBox.SelectedItem.Equals(connectionList.Connections[i]))
+                    if (!serverListBox.SelectedItem.Equals(connectionList.Connections[i]))
                     {
                         continue;
                     }
@@ -76,7 +79,7 @@ namespace App.Connections
                         break;
                     }
 
-                    string connectionName = availableListBox.SelectedItem.ToString();
+                    string connectionName = serverListBox.SelectedItem.ToString();
                     // The name moves to the connected list only after a successful connect. On
                     // false, both lists stay unchanged.
                     if (await connectionList.ConnectAsync(connectionName))
