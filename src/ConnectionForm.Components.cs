@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Localization;
@@ -146,7 +147,7 @@ namespace App.Connections
             serverListBox = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             serverListBox.Click += OnAvailableClick;
             serverListBox.KeyDown += OnAvailableKeyDown;
-            ConnectedListView = new KryptonListBox { Dock = DockStyle.Fill };
+            ConnectedListView = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             ConnectedListView.Click += OnConnectedClick;
             ConnectedListView.KeyDown += OnConnectedKeyDown;
             ConnectedListView.MouseUp += OnConnectedMouseUp;
@@ -186,7 +187,7 @@ namespace App.Connections
             backButton.Click += OnReloadClick;
             fifthPage = NewPage(backButton, helpLinkLabel, infoLabel, hintLabel, messageLabel);
 
-            Controls.AddRange(new Control[] { firstPage, secondPage, thirdPage, fourthPage, fifthPage, exitButton, connectedLabel, captionLabel, menuBar });
+            Controls.AddRange(new Control[] { fifthPage, fourthPage, thirdPage, secondPage, firstPage, exitButton, connectedLabel, captionLabel, menuBar });
             MainMenuStrip = menuBar;
             SetPanelVisibility(true, false, false, false, false);
             ApplyDisconnectedStatus();
@@ -194,8 +195,9 @@ namespace App.Connections
 
         private static Panel NewPage(params Control[] controls)
         {
-            Panel page = new Panel { Dock = DockStyle.Fill };
+            Panel page = new Panel { Dock = DockStyle.Top };
             page.Controls.AddRange(controls);
+            page.Height = controls.Sum(control => control.Height);
             return page;
         }
 
