@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using App.Connections;
+using Xunit;
+
+namespace App.Tests
+{
+    public class FormTests
+    {
+        private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        private static T Member<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, Members).GetValue(target);
+        }
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, Members).Invoke(target, args);
+        }
+
+        private static string[] Items(ListBox list)
+        {
+            return list.Items.Cast<object>().Select(item => item.ToString()).ToArray();
+        }
+
+        /// <summary>
+        /// Runs the form's login with the dialog's "stay signed in" box checked, as a user does.
+        /// </summary>
+        private static ConnectionForm SignInToDemo()
+        {
+            AppSettings.Default.autoLogIn = false;
+            ConnectionForm form = new ConnectionForm();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += async (sender, e) =>
+                {
+                    LoginForm dialog = Application.OpenForms.OfType<LoginForm>().FirstOrDefault();
+                    if (dialog == null || !dialog.Visible)
+                    {
+                        return;
+                    }
+                    timer.Stop();
+                    Member<CheckBox>(dialog, "staySignedInCheckBox").Checked = true;
+                    await dialog.LoginAsync();
+                };
+                timer.Start();
+                Assert.Equal("Connected", Call(form, "RunLogin", false).ToString());
+            }
+            return form;
+        }
+
+        [Fact]
+        public void DemoSignInFillsTheAvailableList()
+        {
+            using (ConnectionForm form = SignInToDemo())
+            {
+                Assert.Equal(new[] { "Control Room", "Edit Suite", "Studio A", "Studio B" }, Items(Member<ListBox>(form, "serverListBox")));
+            }
+        }
+
+        [Fact]
+        public void SearchFiltersTheAvailableList()
+        {
+            using (ConnectionForm form = SignInToDemo())
+            {
+                Member<TextBox>(form, "searchTextBox").Text = "studio";
+                Call(form, "OnSearchKeyDown", null, new KeyEventArgs(Keys.O));
+
+                Assert.Equal(new[] { "Studio A", "Studio B" }, Items(Member<ListBox>(form, "serverListBox")));
+            }
+        }
+
+        [Fact]
+        public void ChoosingConnectionsOpensThemAndSignOutClosesEveryOne()
+        {
+            using (ConnectionForm form = SignInToDemo())
+            {
+                ListBox available = Member<ListBox>(form, "serverListBox");
+                ListBox connected = Member<ListBox>(form, "ConnectedListView");
+                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
+                foreach (string name in new[] { "Studio A", "Edit Suite" })
+                {
+                    available.SelectedItem = name;
+                    ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
+                }
+                Assert.Equal(new[] { "Studio A", "Edit Suite" }, Items(connected));
+                Assert.DoesNotContain("Studio A", Items(available));
+                while (manager.IsBusy())
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                List<RdpConnection> sessions = manager.ActiveConnections.ToList();
+                Assert.All(sessions, session => Assert.True(session.IsProcessAlive()));
+
+                Call(form, "ApplyConnectionMode", "", true, false, true);
+
+                Assert.All(sessions, session => Assert.True(session.IsExited()));
+                Assert.Empty(Member<List<string>>(form, "ConnectedList"));
+            }
+        }
+
+        [Fact]
+        public void SettingsAreSavedFromTheViewAndLoadedBackIntoIt()
+        {
+            using (ConnectionForm form = new ConnectionForm())
+            {
+                CheckBox smartSizing = Member<CheckBox>(form, "autoLogInCheckBox");
+                CheckBox aspectLock = Member<CheckBox>(form, "aspectLockCheck");
+                ComboBox resolution = Member<ComboBox>(form, "profileComboBox");
+                smartSizing.Checked = true;
+                aspectLock.Checked = false;
+                resolution.Text = "1280x720";
+
+                Call(form, "OnSettingsSave", null, null);
+
+                Assert.True(AppSettings.Default.SmartSizing);
+                Assert.False(AppSettings.Default.AspectLock);
+                Assert.Equal("1280x720", AppSettings.Default.WindowResolution);
+
+                AppSettings.Default.SmartSizing = false;
+                AppSettings.Default.AspectLock = true;
+                AppSettings.Default.WindowResolution = "1920x1080";
+                Call(form, "OnSettingsLoad", null, null);
+
+                Assert.False(smartSizing.Checked);
+                Assert.True(aspectLock.Checked);
+                Assert.Equal("1920x1080", resolution.Text);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheProductInfo()
+        {
+            using (ConnectionForm form = new ConnectionForm())
+            {
+                Call(form, "OnAboutClick", null, null);
+
+                Assert.Equal(ProductInfo.AssemblyProduct, Member<Label>(form, "messageLabel").Text);
+                Assert.Equal(ProductInfo.AssemblyCopyright, Member<Label>(form, "infoLabel").Text);
+                Assert.Equal("https://localhost/support", Member<LinkLabel>(form, "helpLinkLabel").Text);
+            }
+        }
+    }
+}
