@@ -147,6 +147,7 @@ namespace App.Connections
             serverListBox = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             serverListBox.Click += OnAvailableClick;
             serverListBox.KeyDown += OnAvailableKeyDown;
+            serverListBox.KeyDown += (sender, e) => { if (isConnecting) OnAvailableClick(sender, e); };
             ConnectedListView = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             ConnectedListView.Click += OnConnectedClick;
             ConnectedListView.KeyDown += OnConnectedKeyDown;
@@ -258,6 +259,7 @@ namespace App.Connections
         {
             try
             {
+                isPaused = true;
                 connectionList.MarkApplicationClosing();
                 if (connectionList.IsBoxillaMode())
                 {

@@ -103,6 +103,30 @@ namespace App.Tests
         }
 
         [Fact]
+        public void ExitClosesEveryConnection()
+        {
+            using (ConnectionForm form = SignInToDemo())
+            {
+                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
+                Member<ListBox>(form, "serverListBox").SelectedItem = "Studio A";
+                ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
+                Member<ListBox>(form, "serverListBox").SelectedItem = "Studio B";
+                ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
+                while (manager.IsBusy())
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                List<RdpConnection> sessions = manager.ActiveConnections.ToList();
+                Assert.Equal(2, sessions.Count);
+
+                Call(form, "OnExitClicked", null, null);
+
+                Assert.All(sessions, session => Assert.True(session.IsExited()));
+                Assert.True(manager.IsApplicationClosing());
+            }
+        }
+
+        [Fact]
         public void SettingsAreSavedFromTheViewAndLoadedBackIntoIt()
         {
             using (ConnectionForm form = new ConnectionForm())
