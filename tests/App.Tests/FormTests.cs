@@ -52,6 +52,24 @@ namespace App.Tests
             return form;
         }
 
+        /// <summary>
+        /// Chooses each name in the available list, as a click does, and waits for the clients.
+        /// </summary>
+        private static List<RdpConnection> OpenFromAvailableList(ConnectionForm form, params string[] names)
+        {
+            foreach (string name in names)
+            {
+                Member<ListBox>(form, "serverListBox").SelectedItem = name;
+                ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
+            }
+            RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
+            while (manager.IsBusy())
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            return manager.ActiveConnections.ToList();
+        }
+
         [Fact]
         public void DemoSignInFillsTheAvailableList()
         {
@@ -78,21 +96,9 @@ namespace App.Tests
         {
             using (ConnectionForm form = SignInToDemo())
             {
-                ListBox available = Member<ListBox>(form, "serverListBox");
-                ListBox connected = Member<ListBox>(form, "ConnectedListView");
-                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
-                foreach (string name in new[] { "Studio A", "Edit Suite" })
-                {
-                    available.SelectedItem = name;
-                    ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
-                }
-                Assert.Equal(new[] { "Studio A", "Edit Suite" }, Items(connected));
-                Assert.DoesNotContain("Studio A", Items(available));
-                while (manager.IsBusy())
-                {
-                    System.Threading.Thread.Sleep(50);
-                }
-                List<RdpConnection> sessions = manager.ActiveConnections.ToList();
+                List<RdpConnection> sessions = OpenFromAvailableList(form, "Studio A", "Edit Suite");
+                Assert.Equal(new[] { "Studio A", "Edit Suite" }, Items(Member<ListBox>(form, "ConnectedListView")));
+                Assert.DoesNotContain("Studio A", Items(Member<ListBox>(form, "serverListBox")));
                 Assert.All(sessions, session => Assert.True(session.IsProcessAlive()));
 
                 Call(form, "ApplyConnectionMode", "", true, false, true);
@@ -107,22 +113,13 @@ namespace App.Tests
         {
             using (ConnectionForm form = SignInToDemo())
             {
-                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
-                Member<ListBox>(form, "serverListBox").SelectedItem = "Studio A";
-                ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
-                Member<ListBox>(form, "serverListBox").SelectedItem = "Studio B";
-                ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
-                while (manager.IsBusy())
-                {
-                    System.Threading.Thread.Sleep(50);
-                }
-                List<RdpConnection> sessions = manager.ActiveConnections.ToList();
+                List<RdpConnection> sessions = OpenFromAvailableList(form, "Studio A", "Studio B");
                 Assert.Equal(2, sessions.Count);
 
                 Call(form, "OnExitClicked", null, null);
 
                 Assert.All(sessions, session => Assert.True(session.IsExited()));
-                Assert.True(manager.IsApplicationClosing());
+                Assert.True(Member<RemoteSessionManager>(form, "connectionList").IsApplicationClosing());
             }
         }
 
