@@ -80,11 +80,8 @@ namespace App.Connections
                                     // Connections is sized from the array under the matched key.
                                     int arraySize = jParentKeyValue.Value.First.First.Count();
                                     this.Settings.Data.Connections = new string[arraySize];
-                                    // This path reaches that array only while the matched property
-                                    // is the last top-level key, because it goes through jO.Last.
-                                    // The nesting depth must also match the path used for
-                                    // arraySize.
-                                    JArray connectionsChildArray = JArray.Parse(jO.Last.First.First.First.ToString());
+                                    // The entries are read from that same array.
+                                    JArray connectionsChildArray = JArray.Parse(jParentKeyValue.Value.First.First.ToString());
 
                                     int i = 0;
                                     foreach (JToken node in connectionsChildArray)

@@ -115,8 +115,9 @@ namespace App.Connections
         public static string RunShellCommand(string command)
         {
             var result = StringTable.GetText005();
+            Process p = null;
             try {
-                var p = new Process() {
+                p = new Process() {
                     StartInfo = new ProcessStartInfo() {
                         FileName = StringTable.StringAt709(),
                         UseShellExecute = false,
@@ -127,6 +128,7 @@ namespace App.Connections
                     }
                 };
                 p.Start();
+                p.BeginErrorReadLine();
 
                 p.StandardInput.WriteLine(command);
                 p.StandardInput.WriteLine(StringTable.StringAt710());
@@ -136,9 +138,10 @@ namespace App.Connections
                     result = FindLineContaining(p.StandardOutput.ReadToEnd().Split(new[] { '\n' }), command);
                 }
                 p.WaitForExit();
-                p.Dispose();
             } catch (Exception ex) {
                 Console.WriteLine(ex.Message);
+            } finally {
+                p?.Dispose();
             }
 
             return result;
@@ -154,7 +157,7 @@ namespace App.Connections
                 }
             }
 
-            return lines[index].TrimEnd('\r');
+            return index < lines.Length ? lines[index].TrimEnd('\r') : StringTable.GetText005();
         }
 
         public static string EncryptText(string plainText, string password, string saltHex)
@@ -334,10 +337,11 @@ namespace App.Connections
 
         public static string GenerateRandomHex()
         {
-            var auto = new RNGCryptoServiceProvider();
-            var data = new byte[8];
-            auto.GetBytes(data);
-            return BytesToHex(data);
+            using (var auto = new RNGCryptoServiceProvider()) {
+                var data = new byte[8];
+                auto.GetBytes(data);
+                return BytesToHex(data);
+            }
         }
     }
 }

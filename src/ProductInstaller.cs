@@ -31,8 +31,8 @@ namespace App.Connections
       base.Rollback(savedState);
     }
     /// <summary>
-    /// Any exception from the base commit or the helper copy is caught, so it never aborts the
-    /// commit.
+    /// Any exception from the base commit or the helper copy is caught and logged, so it never
+    /// aborts the commit.
     /// </summary>
     public override void Commit(IDictionary savedState)
     {
@@ -43,7 +43,7 @@ namespace App.Connections
       }
       catch (Exception ex)
       {
-        ex.ToString();
+        Logger.AppLogger.Error(ex.ToString());
       }
     }
     protected override void OnCommitting(IDictionary savedState)

@@ -700,7 +700,7 @@ namespace App.Connections
                     // which the other lookups accept, is skipped.
                     if (this.ActiveConnections[idx].ConnectionName.Equals(username))
                     {
-                        this.ActiveConnections[idx].SetConnectionIp(username);
+                        this.ActiveConnections[idx].SetConnectionName(username);
                         break;
                     }
                 }

@@ -240,6 +240,7 @@ namespace App.Connections
 
 				InactivityTimer.Enabled = true;
 				InactivityTimer.Interval = 360000; // Six Minutes.
+				InactivityTimer.Elapsed -= Inactivity_Timer_Elapsed;
 				InactivityTimer.Elapsed += Inactivity_Timer_Elapsed;
 				InactivityTimer.AutoReset = false;
 
@@ -359,6 +360,7 @@ namespace App.Connections
 
 				BoxillaConnectivityCheckTimer.Enabled = true;
 				BoxillaConnectivityCheckTimer.Interval = 120000; // Two Minutes.
+				BoxillaConnectivityCheckTimer.Elapsed -= Connectivity_Check_Timer_Elapsed;
 				BoxillaConnectivityCheckTimer.Elapsed += Connectivity_Check_Timer_Elapsed;
 				BoxillaConnectivityCheckTimer.AutoReset = true;
 
@@ -686,8 +688,7 @@ namespace App.Connections
 				System.Net.Security.SslPolicyErrors policyErrors
 			)
 		{
-			if (policyErrors == System.Net.Security.SslPolicyErrors.None || policyErrors ==
-				System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors)
+			if (policyErrors == System.Net.Security.SslPolicyErrors.None)
 			{
 				return true;
 			}
@@ -3500,6 +3501,8 @@ namespace App.Connections
 							Logger.AppLogger.Info(StringTable.GetString892() + connectionName);
 
 							Logger.AppLogger.Info(json_payload);
+
+							status = cfqr.Data;
 
 							break;
 

@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net.Security;
 using System.Reflection;
 using System.Resources;
 using System.Threading;
 using System.Threading.Tasks;
 using App.Connections;
+using Localization;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 // The tests share the settings, the embedded resources and the display, so they run one at a time.
@@ -108,6 +111,11 @@ namespace App.Tests
             Assert.Contains("username:s:operator", rdp);
             Assert.Equal(new[] { true, false }, manager.GetConnectionStatus("Studio B"));
 
+            // A refresh keeps the connection's address.
+            manager.RefreshConnection("Studio B");
+            manager.ApplyConnectionParams("Studio B", new ConnectionData { ConnectionName = "Studio B" });
+            Assert.Contains("full address:s:127.0.0.12", File.ReadAllLines(connection.rdpProcess.StartInfo.Arguments.Trim('"')));
+
             Assert.True(connection.CloseProcess());
             Assert.True(connection.IsExited());
             Assert.Equal(new[] { true, true }, manager.GetConnectionStatus("Studio B"));
@@ -176,6 +184,58 @@ namespace App.Tests
             Assert.False(manager.IsDemoMode());
             Assert.False(manager.IsBoxillaMode());
             Assert.False(manager.IsBusy());
+        }
+    }
+
+    public class ServerSessionTests
+    {
+        private static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        [Fact]
+        public void ServerCertificateIsAcceptedOnlyWithoutPolicyErrors()
+        {
+            SessionManager session = new SessionManager(() => { }, null, Guid.NewGuid(), null);
+
+            Assert.True((bool)Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.None));
+            Assert.False((bool)Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
+        }
+
+        [Fact]
+        public void ConnectivityTimerStartedTwiceReportsOncePerTick()
+        {
+            int ticks = 0;
+            SessionManager session = new SessionManager(() => Interlocked.Increment(ref ticks), null, Guid.NewGuid(), null);
+            Call(session, "Start_Boxilla_Connectivity_Check_Timer");
+            Call(session, "Start_Boxilla_Connectivity_Check_Timer");
+            System.Timers.Timer timer = (System.Timers.Timer)session.GetType().GetProperty("BoxillaConnectivityCheckTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session);
+
+            timer.Interval = 200;
+            for (int i = 0; i < 500 && ticks == 0; i++)
+            {
+                Thread.Sleep(10);
+            }
+            session.StopConnectivityTimer();
+            Thread.Sleep(200);
+
+            Assert.Equal(1, ticks);
+        }
+
+        [Fact]
+        public void ConnectionsAreReadFromTheMatchedSectionWhereverItStands()
+        {
+            string json = new JObject
+            {
+                ["data"] = new JObject { ["connections"] = new JArray() },
+                [StringTable.GetText265()] = new JObject { [StringTable.GetText266()] = new JArray("Studio A", "Studio B") },
+                ["status"] = "ok"
+            }.ToString();
+
+            ApiResponse response = new ConfigManager().Deserialize(json);
+
+            Assert.Equal(new[] { "Studio A", "Studio B" }, response.Data.Connections);
         }
     }
 }
