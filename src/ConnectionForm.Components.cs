@@ -143,9 +143,9 @@ namespace App.Connections
 
             // First page: search and the available and connected lists.
             searchTextBox = new KryptonTextBox { Dock = DockStyle.Top };
-            searchTextBox.KeyDown += OnSearchKeyDown;
+            searchTextBox.KeyUp += OnSearchKeyDown;
             serverListBox = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
-            serverListBox.Click += OnAvailableClick;
+            serverListBox.MouseUp += OnAvailableClick;
             serverListBox.KeyDown += OnAvailableKeyDown;
             serverListBox.KeyDown += (sender, e) => { if (isConnecting) OnAvailableClick(sender, e); };
             ConnectedListView = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };

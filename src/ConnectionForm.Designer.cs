@@ -308,20 +308,21 @@ namespace App.Connections
                     bool[] active_connection = new bool[2];
                     if (connectionList.ActiveConnections.Count > 0)
                     {
-                        int index = ConnectedListView.SelectedItem.ToString().IndexOf(StringTable.GetText019());
+                        string selected = ConnectedListView.SelectedItem.ToString();
+                        int index = selected.IndexOf(StringTable.GetText019());
 
                         if (index >= 0)
                         {
-                            ConnectedListView.SelectedItem.ToString().Remove(index, StringTable.GetText019().Length);
+                            selected = selected.Remove(index, StringTable.GetText019().Length);
                         }
-                        if (!connectionList.SaveWindowLayout(ConnectedListView.SelectedItem.ToString()))
+                        if (!connectionList.SaveWindowLayout(selected))
                         {
-                            active_connection = connectionList.GetConnectionStatus(ConnectedListView.SelectedItem.ToString());
+                            active_connection = connectionList.GetConnectionStatus(selected);
                             if (active_connection[0])
                             {
                                 if (active_connection[1])
                                 {
-                                    string name = ConnectedListView.SelectedItem.ToString();
+                                    string name = selected;
                                     this.AddAvailable(name);
                                     RemoveConnected(name);
                                     RefreshLists();
@@ -329,7 +330,7 @@ namespace App.Connections
                             }
                             else
                             {
-                                string name = ConnectedListView.SelectedItem.ToString();
+                                string name = selected;
                                 this.AddAvailable(name);
                                 RemoveConnected(name);
                                 RefreshLists();
@@ -767,7 +768,7 @@ namespace App.Connections
 
                 if (index >= 0)
                 {
-                    name.Remove(index, StringTable.GetText019().Length);
+                    name = name.Remove(index, StringTable.GetText019().Length);
                 }
                 for (int i = 0; i < connectionList.ActiveConnections.Count; i++)
                 {
@@ -807,7 +808,7 @@ namespace App.Connections
             foreach (string file in files)
             {
                 Console.WriteLine(System.IO.Path.GetFileName(file));
-                if (System.IO.Path.GetFileName(file).Contains(name))
+                if (System.IO.Path.GetFileNameWithoutExtension(file).Equals(name))
                 {
                     int processId = int.Parse(System.IO.File.ReadAllText(file));
                     foreach (Process process in processes)

@@ -113,7 +113,7 @@ namespace App.Connections
                 }
                 if (activeCount > 0)
                 {
-                    connectionList.CheckHeartbeatAsync();
+                    await connectionList.CheckHeartbeatAsync();
                 }
                 // When idle, the session is paused. It is resumed and reconnected only while the
                 // inactivity limit is not reached, and otherwise stays paused.

@@ -9,8 +9,12 @@ namespace App.Connections
         {
             item.BackColor = ThemeColors.Background;
             item.ForeColor = ThemeColors.Foreground;
-            foreach (var child in item.DropDownItems) {
-                ApplyThemeToDropDownItem((ToolStripDropDownItem)child);
+            foreach (ToolStripItem child in item.DropDownItems) {
+                if (child is ToolStripDropDownItem dropDownItem) {
+                    ApplyThemeToDropDownItem(dropDownItem);
+                } else {
+                    ApplyThemeToToolStripItem(child);
+                }
             }
         }
         public static void ApplyThemeToMenuItem(ToolStripMenuItem item)
@@ -18,8 +22,12 @@ namespace App.Connections
             item.ForeColor = ThemeColors.Foreground;
             item.DropDown.BackColor = ThemeColors.Background;
             item.DropDown.ForeColor = ThemeColors.Foreground;
-            foreach (var child in item.DropDownItems) {
-                ApplyThemeToDropDownItem((ToolStripDropDownItem)child);
+            foreach (ToolStripItem child in item.DropDownItems) {
+                if (child is ToolStripDropDownItem dropDownItem) {
+                    ApplyThemeToDropDownItem(dropDownItem);
+                } else {
+                    ApplyThemeToToolStripItem(child);
+                }
             }
         }
         public static void ApplyThemeToToolStripItem(ToolStripItem item)
@@ -58,8 +66,8 @@ namespace App.Connections
             foreach (var item in control.Controls) {
                 if ((object)item is ListBox) {
                     var c = (ListBox)(object)item;
-                    c.BackColor = ThemeColors.Foreground;
-                    c.ForeColor = ThemeColors.Background;
+                    c.BackColor = ThemeColors.Background;
+                    c.ForeColor = ThemeColors.Foreground;
                 }
             }
         }
@@ -94,8 +102,9 @@ namespace App.Connections
                     return;
                 }
                 var bounds = new Rectangle(Point.Empty, e.Item.Size);
-                var brush = new SolidBrush(ThemeColors.Background);
-                e.Graphics.FillRectangle(brush, bounds);
+                using (var brush = new SolidBrush(ThemeColors.Background)) {
+                    e.Graphics.FillRectangle(brush, bounds);
+                }
                 e.Graphics.DrawRectangle(Pens.Black, 1, 0, bounds.Width - 2, bounds.Height - 1);
             }
 

@@ -288,10 +288,10 @@ namespace App.Connections
         {
             try
             {
-                if (e.KeyCode == System.Windows.Forms.Keys.Return)
+                if (e.KeyCode == System.Windows.Forms.Keys.Return && ((System.Windows.Forms.Control)loginButton).Enabled)
                 {
                     // Pressing Enter in the password box follows the same path as clicking the
-                    // login button.
+                    // login button, and like the button does nothing while a login is pending.
                     OnLoginClick(sender, (EventArgs)e);
                 }
             }
@@ -902,8 +902,8 @@ namespace App.Connections
             titleLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 10f));
             titleLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 80f));
             titleLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 10f));
-            titleLayoutPanel.Controls.Add((System.Windows.Forms.Control)closePictureBox, 0, 0);
-            titleLayoutPanel.Controls.Add((System.Windows.Forms.Control)titleLabel, 0, 0);
+            titleLayoutPanel.Controls.Add((System.Windows.Forms.Control)closePictureBox, 2, 0);
+            titleLayoutPanel.Controls.Add((System.Windows.Forms.Control)titleLabel, 1, 0);
             titleLayoutPanel.Controls.Add((System.Windows.Forms.Control)logoPictureBox, 0, 0);
             titleLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             titleLayoutPanel.Location = new System.Drawing.Point(0, 0);

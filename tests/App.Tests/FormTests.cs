@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Connections;
+using Localization;
 using Xunit;
 
 namespace App.Tests
@@ -84,10 +89,18 @@ namespace App.Tests
         {
             using (ConnectionForm form = SignInToDemo())
             {
-                Member<TextBox>(form, "searchTextBox").Text = "studio";
+                TextBox search = Member<TextBox>(form, "searchTextBox");
+                search.Text = "studio";
                 Call(form, "OnSearchKeyDown", null, new KeyEventArgs(Keys.O));
 
                 Assert.Equal(new[] { "Studio A", "Studio B" }, Items(Member<ListBox>(form, "serverListBox")));
+
+                // A typed key filters on the text that includes it.
+                typeof(Control).GetMethod("OnKeyDown", Members).Invoke(search, new object[] { new KeyEventArgs(Keys.B) });
+                search.Text = "studio b";
+                typeof(Control).GetMethod("OnKeyUp", Members).Invoke(search, new object[] { new KeyEventArgs(Keys.B) });
+
+                Assert.Equal(new[] { "Studio B" }, Items(Member<ListBox>(form, "serverListBox")));
             }
         }
 
@@ -105,6 +118,124 @@ namespace App.Tests
 
                 Assert.All(sessions, session => Assert.True(session.IsExited()));
                 Assert.Empty(Member<List<string>>(form, "ConnectedList"));
+            }
+        }
+
+        [Fact]
+        public void ClickingTheLastAvailableNameOpensItAndEmptiesTheList()
+        {
+            using (ConnectionForm form = SignInToDemo())
+            {
+                ListBox available = Member<ListBox>(form, "serverListBox");
+                Assert.NotEqual(IntPtr.Zero, available.Handle);
+                Member<TextBox>(form, "searchTextBox").Text = "edit";
+                Call(form, "OnSearchKeyDown", null, new KeyEventArgs(Keys.T));
+                Rectangle item = available.GetItemRectangle(0);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, item.X + 5, item.Y + 5, 0);
+
+                // The list box raises these, in this order, for a click.
+                foreach (string raise in new[] { "OnMouseDown", "OnClick", "OnMouseUp" })
+                {
+                    typeof(Control).GetMethod(raise, Members).Invoke(available, new object[] { click });
+                }
+
+                Assert.Empty(Items(available));
+                Assert.Equal(new[] { "Edit Suite" }, Items(Member<ListBox>(form, "ConnectedListView")));
+                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
+                while (manager.IsBusy())
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                manager.ActiveConnections.Single().CloseProcess();
+            }
+        }
+
+        [Fact]
+        public void NamesWithTheStatusSuffixAreClosedAndReturnedUnderTheirPlainName()
+        {
+            string suffix = StringTable.GetText019();
+            using (ConnectionForm form = SignInToDemo())
+            {
+                List<RdpConnection> sessions = OpenFromAvailableList(form, "Studio A", "Edit Suite");
+                List<string> available = Member<List<string>>(form, "AvailableList");
+                List<string> connected = Member<List<string>>(form, "ConnectedList");
+
+                // Choosing a suffixed name in the connected list closes its session.
+                connected[0] = "Studio A" + suffix;
+                Call(form, "BindConnectedLists");
+                Member<ListBox>(form, "ConnectedListView").SelectedIndex = 0;
+                Call(form, "DisconnectSelected");
+                Assert.True(sessions[0].IsExited());
+
+                // A suffixed name of an ended session goes back to the available list plainly.
+                Call(form, "RemoveActiveConnection", "Edit Suite" + suffix);
+                Assert.Contains("Edit Suite", available);
+                Assert.DoesNotContain("Edit Suite" + suffix, available);
+                Assert.False(Member<RemoteSessionManager>(form, "connectionList").ConnectionID.ContainsKey("Edit Suite"));
+                sessions[1].CloseProcess();
+            }
+        }
+
+        [Fact]
+        public void OnlyTheProcessFileOfTheNamedConnectionIsKilled()
+        {
+            string folder = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.GetText006();
+            Directory.CreateDirectory(folder);
+            using (Process client = Process.Start(new ProcessStartInfo("sleep", "30") { UseShellExecute = false }))
+            using (ConnectionForm form = new ConnectionForm())
+            {
+                File.WriteAllText(Path.Combine(folder, "Studio B.pid"), client.Id.ToString());
+                try
+                {
+                    Call(form, "KillConnectionProcess", "Studio");
+                    Assert.False(client.HasExited);
+
+                    Call(form, "KillConnectionProcess", "Studio B");
+                    Assert.True(client.WaitForExit(5000));
+                }
+                finally
+                {
+                    if (!client.HasExited)
+                    {
+                        client.Kill();
+                    }
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public void EnterInThePasswordBoxStartsNoSecondLoginWhileOneIsPending()
+        {
+            RemoteSessionManager manager = new RemoteSessionManager(name => { }, (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
+            using (LoginForm dialog = new LoginForm(ref manager, false))
+            {
+                Member<Control>(dialog, "loginButton").Enabled = false;
+                Call(dialog, "OnPasswordKeyDown", null, new KeyEventArgs(Keys.Return));
+                Assert.True(dialog.ShouldClose);
+
+                Member<Control>(dialog, "loginButton").Enabled = true;
+                Member<CheckBox>(dialog, "staySignedInCheckBox").Checked = true;
+                Call(dialog, "OnPasswordKeyDown", null, new KeyEventArgs(Keys.Return));
+                Assert.False(dialog.ShouldClose);
+                Assert.True(dialog.LoginSucceeded);
+            }
+        }
+
+        [Fact]
+        public void MenusWithSeparatorsAreThemedThroughout()
+        {
+            ToolStripMenuItem nested = new ToolStripMenuItem("nested", null, new ToolStripMenuItem("leaf"));
+            nested.DropDownItems.Add(new ToolStripSeparator());
+            ToolStripMenuItem file = new ToolStripMenuItem("file", null, new ToolStripSeparator(), nested);
+            using (MenuStrip menu = new MenuStrip())
+            {
+                menu.Items.Add(file);
+
+                ThemeApplier.ApplyThemeToMenuStrip(menu);
+
+                Assert.Equal(ThemeApplier.ThemeColors.Background, file.DropDownItems[0].BackColor);
+                Assert.Equal(ThemeApplier.ThemeColors.Foreground, nested.DropDownItems[1].ForeColor);
             }
         }
 
