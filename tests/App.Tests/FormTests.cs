@@ -21,7 +21,7 @@ namespace App.Tests
             return (T)target.GetType().GetField(name, Members).GetValue(target);
         }
 
-        private static object Call(object target, string name, params object[] args)
+        internal static object Call(object target, string name, params object[] args)
         {
             return target.GetType().GetMethod(name, Members).Invoke(target, args);
         }
@@ -67,6 +67,14 @@ namespace App.Tests
                 Member<ListBox>(form, "serverListBox").SelectedItem = name;
                 ((System.Threading.Tasks.Task)Call(form, "ConnectSelectedAsync")).Wait();
             }
+            return WaitForClients(form);
+        }
+
+        /// <summary>
+        /// Waits until the started clients are running and returns their connections.
+        /// </summary>
+        private static List<RdpConnection> WaitForClients(ConnectionForm form)
+        {
             RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
             while (manager.IsBusy())
             {
@@ -141,12 +149,7 @@ namespace App.Tests
 
                 Assert.Empty(Items(available));
                 Assert.Equal(new[] { "Edit Suite" }, Items(Member<ListBox>(form, "ConnectedListView")));
-                RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
-                while (manager.IsBusy())
-                {
-                    System.Threading.Thread.Sleep(50);
-                }
-                manager.ActiveConnections.Single().CloseProcess();
+                WaitForClients(form).Single().CloseProcess();
             }
         }
 

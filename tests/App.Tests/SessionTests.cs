@@ -189,18 +189,13 @@ namespace App.Tests
 
     public class ServerSessionTests
     {
-        private static object Call(object target, string name, params object[] args)
-        {
-            return target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
         [Fact]
         public void ServerCertificateIsAcceptedOnlyWithoutPolicyErrors()
         {
             SessionManager session = new SessionManager(() => { }, null, Guid.NewGuid(), null);
 
-            Assert.True((bool)Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.None));
-            Assert.False((bool)Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
+            Assert.True((bool)FormTests.Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.None));
+            Assert.False((bool)FormTests.Call(session, "ServerCertificateValidationCallback", null, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
         }
 
         [Fact]
@@ -208,8 +203,8 @@ namespace App.Tests
         {
             int ticks = 0;
             SessionManager session = new SessionManager(() => Interlocked.Increment(ref ticks), null, Guid.NewGuid(), null);
-            Call(session, "Start_Boxilla_Connectivity_Check_Timer");
-            Call(session, "Start_Boxilla_Connectivity_Check_Timer");
+            FormTests.Call(session, "Start_Boxilla_Connectivity_Check_Timer");
+            FormTests.Call(session, "Start_Boxilla_Connectivity_Check_Timer");
             System.Timers.Timer timer = (System.Timers.Timer)session.GetType().GetProperty("BoxillaConnectivityCheckTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(session);
 
             timer.Interval = 200;
