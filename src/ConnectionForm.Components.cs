@@ -145,13 +145,12 @@ namespace App.Connections
             searchTextBox = new KryptonTextBox { Dock = DockStyle.Top };
             searchTextBox.KeyUp += OnSearchKeyDown;
             serverListBox = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
-            serverListBox.MouseUp += OnAvailableClick;
+            serverListBox.Click += OnAvailableClick;
             serverListBox.KeyDown += OnAvailableKeyDown;
             serverListBox.KeyDown += (sender, e) => { if (isConnecting) OnAvailableClick(sender, e); };
             ConnectedListView = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             ConnectedListView.Click += OnConnectedClick;
             ConnectedListView.KeyDown += OnConnectedKeyDown;
-            ConnectedListView.MouseUp += OnConnectedMouseUp;
             firstPage = NewPage(ConnectedListView, serverListBox, searchTextBox);
 
             // Second page: the settings.

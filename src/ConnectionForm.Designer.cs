@@ -189,6 +189,7 @@ namespace App.Connections
         private void BindAvailableLists()
         {
             serverListBox.DataSource = null;
+            ((CurrencyManager)serverListBox.BindingContext[AvailableList]).Refresh();
             serverListBox.DataSource = AvailableList;
             serverListBox.Refresh();
         }
@@ -202,6 +203,7 @@ namespace App.Connections
         private void BindConnectedLists()
         {
             ConnectedListView.DataSource = null;
+            ((CurrencyManager)ConnectedListView.BindingContext[ConnectedList]).Refresh();
             ConnectedListView.DataSource = ConnectedList;
             ConnectedListView.Refresh();
         }

@@ -129,27 +129,67 @@ namespace App.Tests
             }
         }
 
-        [Fact]
-        public void ClickingTheLastAvailableNameOpensItAndEmptiesTheList()
+        /// <summary>
+        /// Sends the list box the window messages of a left click on the row.
+        /// </summary>
+        private static void ClickRow(ListBox list, int row)
         {
+            Rectangle item = list.GetItemRectangle(row);
+            IntPtr point = (IntPtr)(((item.Y + 5) << 16) | (item.X + 5));
+            foreach (int message in new[] { 0x201, 0x202 })
+            {
+                object[] args = { Message.Create(list.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), point) };
+                typeof(ListBox).GetMethod("WndProc", Members).Invoke(list, args);
+            }
+        }
+
+        [Fact]
+        public void ClickingNamesMovesThemBetweenTheListsInAnyOrder()
+        {
+            // The last remaining available name.
             using (ConnectionForm form = SignInToDemo())
             {
                 ListBox available = Member<ListBox>(form, "serverListBox");
                 Assert.NotEqual(IntPtr.Zero, available.Handle);
                 Member<TextBox>(form, "searchTextBox").Text = "edit";
                 Call(form, "OnSearchKeyDown", null, new KeyEventArgs(Keys.T));
-                Rectangle item = available.GetItemRectangle(0);
-                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, item.X + 5, item.Y + 5, 0);
-
-                // The list box raises these, in this order, for a click.
-                foreach (string raise in new[] { "OnMouseDown", "OnClick", "OnMouseUp" })
-                {
-                    typeof(Control).GetMethod(raise, Members).Invoke(available, new object[] { click });
-                }
+                ClickRow(available, 0);
 
                 Assert.Empty(Items(available));
                 Assert.Equal(new[] { "Edit Suite" }, Items(Member<ListBox>(form, "ConnectedListView")));
                 WaitForClients(form).Single().CloseProcess();
+            }
+
+            // The bottom row, then the top row; then both closed from the connected list, bottom row first.
+            using (ConnectionForm form = SignInToDemo())
+            {
+                ListBox available = Member<ListBox>(form, "serverListBox");
+                ListBox connected = Member<ListBox>(form, "ConnectedListView");
+                Assert.NotEqual(IntPtr.Zero, available.Handle);
+                Assert.NotEqual(IntPtr.Zero, connected.Handle);
+                string[] names = Items(available);
+                ClickRow(available, names.Length - 1);
+                ClickRow(available, 0);
+
+                Assert.Equal(new[] { names[3], names[0] }, Items(connected));
+                Assert.Equal(new[] { names[1], names[2] }, Items(available));
+                List<RdpConnection> sessions = WaitForClients(form);
+                // Two Down keys leave the list's position on the bottom row before it is closed.
+                object[] down = { Message.Create(connected.Handle, 0x100, (IntPtr)0x28, IntPtr.Zero) };
+                typeof(ListBox).GetMethod("WndProc", Members).Invoke(connected, down);
+                typeof(ListBox).GetMethod("WndProc", Members).Invoke(connected, down);
+                for (int row = 1; row >= 0; row--)
+                {
+                    ClickRow(connected, row);
+                    // A closed client's name may come back through the ended-session callback.
+                    for (int wait = 0; wait < 100 && connected.Items.Count > row; wait++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.Equal(row, connected.Items.Count);
+                }
+                Assert.All(sessions, session => Assert.True(session.IsExited()));
             }
         }
 
