@@ -89,8 +89,7 @@ namespace App.Connections
                                         // A JSON null gives a null entry. An object or array
                                         // element cannot convert to string, so it throws into the
                                         // catch.
-                                        string val = (string)node;
-                                        this.Settings.Data.Connections[i] = val;
+                                        this.Settings.Data.Connections[i] = (string)node;
                                         i++;
                                     }
                                 }
@@ -147,68 +146,57 @@ namespace App.Connections
 
         public string Serialize(ClientCredentials input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(ClientInfo input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(ClientRegistration input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(ClientInfoBasic input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(StatsReport input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(HandshakeRequest input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(LaunchRequest input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(SessionInfo input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(LaunchSessionInfo input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(ClientSessionInfo input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         public string Serialize(HostSessionInfo input)
         {
-            string output = JsonConvert.SerializeObject(input);
-            return output;
+            return JsonConvert.SerializeObject(input);
         }
 
         /// <summary>
@@ -220,8 +208,7 @@ namespace App.Connections
             // This changes the shared settings. After a Deserialize they also carry the
             // error-swallowing handler, so serialization errors are skipped as well.
             this.JsonSettings.NullValueHandling = NullValueHandling.Ignore;
-            string output = JsonConvert.SerializeObject(input, this.JsonSettings);
-            return output;
+            return JsonConvert.SerializeObject(input, this.JsonSettings);
         }
     }
 }

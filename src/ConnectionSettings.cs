@@ -214,7 +214,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetText178() + ex.Source));
+                Logger.AppLogger.Error(StringTable.GetText178() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -231,45 +231,45 @@ namespace App.Connections
             {
                 // Lines are split on Environment.NewLine, so resource text with other line endings
                 // ends up as fewer, longer lines.
-                string[] array = AppResources.EmeraldDemoMode.Split(new string[]
+                string[] lines = AppResources.EmeraldDemoMode.Split(new string[]
                 {
                     Environment.NewLine
                 }, StringSplitOptions.None);
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < lines.Length; i++)
                 {
                     // Any line containing "%" is skipped without a log entry.
-                    if (!array[i].Contains("%"))
+                    if (!lines[i].Contains("%"))
                     {
-                        bool flag = false;
-                        string[] array2 = array[i].Split(new char[]
+                        bool isRemoteViewEvo = false;
+                        string[] fields = lines[i].Split(new char[]
                         {
                             ','
                         });
                         // Rows with fewer than nine comma-separated fields, including blank lines,
                         // are logged and dropped. Fields past the tenth are ignored.
-                        if (array2.Count<string>() >= 9)
+                        if (fields.Count<string>() >= 9)
                         {
-                            this.AddConnection(array2[0]);
+                            this.AddConnection(fields[0]);
                             // Only a value matching this text gives Evo. Any other value,
                             // including an empty one, gives RemoteViewEvo.
-                            if (array2[1].ToLower() == StringTable.GetText179())
+                            if (fields[1].ToLower() == StringTable.GetText179())
                             {
                                 this.ConnectionTypes.Add(SwitchState.Evo);
-                                flag = false;
+                                isRemoteViewEvo = false;
                             }
                             else
                             {
                                 this.ConnectionTypes.Add(SwitchState.RemoteViewEvo);
-                                flag = true;
+                                isRemoteViewEvo = true;
                             }
-                            this.IPAddresses.Add(array2[2]);
-                            this.Username.Add(array2[3]);
-                            this.Password.Add(array2[4]);
-                            this.Port.Add(array2[5]);
-                            this.DomainToken.Add(array2[6]);
+                            this.IPAddresses.Add(fields[2]);
+                            this.Username.Add(fields[3]);
+                            this.Password.Add(fields[4]);
+                            this.Port.Add(fields[5]);
+                            this.DomainToken.Add(fields[6]);
                             // The field is lowercased before it is compared, and the same mapping
                             // is applied to field 8.
-                            if (array2[7].ToLower() == StringTable.GetText180())
+                            if (fields[7].ToLower() == StringTable.GetText180())
                             {
                                 this.ViewOnlyMode.Add(StringTable.GetText181());
                             }
@@ -277,7 +277,7 @@ namespace App.Connections
                             {
                                 this.ViewOnlyMode.Add(StringTable.GetText182());
                             }
-                            if (array2[8].ToLower() == StringTable.GetText180())
+                            if (fields[8].ToLower() == StringTable.GetText180())
                             {
                                 this.ExtendDesktop.Add(StringTable.GetText181());
                             }
@@ -287,9 +287,9 @@ namespace App.Connections
                             }
                             // Only RemoteViewEvo rows read the optional tenth field. Evo rows
                             // always get false, so SharedMode still gets one entry per row.
-                            if (flag)
+                            if (isRemoteViewEvo)
                             {
-                                if (array2.Length > 9 && array2[9].ToLower() == StringTable.GetText183())
+                                if (fields.Length > 9 && fields[9].ToLower() == StringTable.GetText183())
                                 {
                                     this.SharedMode.Add(true);
                                 }
@@ -314,7 +314,7 @@ namespace App.Connections
             catch (Exception ex)
             {
                 result = false;
-                Logger.AppLogger.Error((object)(StringTable.GetText185() + ex.Source));
+                Logger.AppLogger.Error(StringTable.GetText185() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -341,7 +341,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetText186() + ex.Source));
+                Logger.AppLogger.Error(StringTable.GetText186() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
