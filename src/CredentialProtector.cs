@@ -150,9 +150,9 @@ namespace App.Connections
         public static string FindLineContaining(string[] lines, string search)
         {
             var index = 0;
-            foreach (var i in lines) {
+            foreach (var line in lines) {
                 index++;
-                if (i.Contains(search)) {
+                if (line.Contains(search)) {
                     break;
                 }
             }
@@ -196,7 +196,7 @@ namespace App.Connections
             var saltedHash = new List<byte>(48);
             var psswdAsBytes = Encoding.UTF8.GetBytes(password);
             var hashBytes = new byte[0];
-            using (var sha = MD5.Create()) {
+            using (var md5 = MD5.Create()) {
                 bool hashedKeyGenerated = false;
                 while (!hashedKeyGenerated) {
                     var saltedPassword = new byte[hashBytes.Length + psswdAsBytes.Length + salt.Length];
@@ -204,7 +204,7 @@ namespace App.Connections
                     Buffer.BlockCopy(psswdAsBytes, 0, saltedPassword, hashBytes.Length, psswdAsBytes.Length);
                     Buffer.BlockCopy(salt, 0, saltedPassword, hashBytes.Length + psswdAsBytes.Length, salt.Length);
 
-                    hashBytes = sha.ComputeHash(saltedPassword);
+                    hashBytes = md5.ComputeHash(saltedPassword);
                     saltedHash.AddRange(hashBytes);
 
                     if (saltedHash.Count >= 48) {
@@ -217,7 +217,7 @@ namespace App.Connections
                 saltedHash.CopyTo(0, key, 0, 32);
                 saltedHash.CopyTo(32, iv, 0, 16);
 
-                sha.Clear();
+                md5.Clear();
             }
         }
 
@@ -325,11 +325,11 @@ namespace App.Connections
         public static string BytesToHex(byte[] bytes)
         {
             var builder = new StringBuilder(bytes.Length * 2);
-            var array = StringTable.StringAt716();
+            var hexDigits = StringTable.StringAt716();
             foreach (var value in bytes) {
                 // interpret lower and higher order of each byte as if it was a base-16 (hex) value
-                builder.Append(array[value >> 4]);
-                builder.Append(array[value & 0x0F]);
+                builder.Append(hexDigits[value >> 4]);
+                builder.Append(hexDigits[value & 0x0F]);
             }
 
             return builder.ToString();
@@ -337,9 +337,9 @@ namespace App.Connections
 
         public static string GenerateRandomHex()
         {
-            using (var auto = new RNGCryptoServiceProvider()) {
+            using (var rng = new RNGCryptoServiceProvider()) {
                 var data = new byte[8];
-                auto.GetBytes(data);
+                rng.GetBytes(data);
                 return BytesToHex(data);
             }
         }

@@ -63,82 +63,81 @@ namespace App.Connections
         /// Log Fatal level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Fatal(object ex)
+        public void Fatal(object message)
         {
             lock (thisLock)
             {
-                Log.Fatal(ex);
+                Log.Fatal(message);
             }
         }
         /// <summary>
         /// Log Fatal level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Fatal(object ex, System.Exception ex2)
+        public void Fatal(object message, System.Exception exception)
         {
             lock (thisLock)
             {
-                Log.Fatal(ex, ex2);
+                Log.Fatal(message, exception);
             }
         }
         /// <summary>
         /// Log Error level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Error(object ex)
+        public void Error(object message)
         {
             lock (thisLock)
             {
-                Log.Error(ex);
+                Log.Error(message);
             }
         }
         /// <summary>
         /// Log Error level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Error(object ex, System.Exception ex2)
+        public void Error(object message, System.Exception exception)
         {
             lock (thisLock)
             {
-                Log.Error(ex, ex2);
+                Log.Error(message, exception);
             }
         }
         /// <summary>
         /// Log Debug level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void LogDebug(object ex)
+        public void LogDebug(object message)
         {
-            // A new salt is generated for every entry, outside the lock. ex must be a string,
+            // A new salt is generated for every entry, outside the lock. message must be a string,
             // because any other type fails the cast below.
             string key = StringTable.GetText271();
             string salt = CredentialProtector.GenerateRandomHex();
             lock (thisLock)
             {
-                object res = CredentialProtector.EncryptText((string)ex, key, salt);
-                Log.Debug(res);
+                Log.Debug(CredentialProtector.EncryptText((string)message, key, salt));
             }
         }
         /// <summary>
         /// Log Info level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Info(object ex)
+        public void Info(object message)
         {
             lock (thisLock)
             {
-                Log.Info(ex);
+                Log.Info(message);
             }
         }
         /// <summary>
         /// Log Warning level error to file, if the appender
         /// to the relevant file is set.
         /// </summary>
-        public void Warn(object ex)
+        public void Warn(object message)
         {
             lock (thisLock)
             {
-                Log.Warn(ex);
+                Log.Warn(message);
             }
         }
         /// <summary>
@@ -162,10 +161,10 @@ namespace App.Connections
         {
             // This gives MaxSizeRollBackups = 9, so at most the live file plus 9 backups are kept,
             // 10 files in total.
-            var log4NetLevel = 10;
+            var maxLogFiles = 10;
             var log4NetLogLogLevel = Level.Info;
             var size = StringTable.GetText273();
-            var h = (Hierarchy)LogManager.GetRepository();
+            var hierarchy = (Hierarchy)LogManager.GetRepository();
             var layout = new PatternLayout();
             layout.ConversionPattern = StringTable.GetText274();
             layout.ActivateOptions();
@@ -207,7 +206,7 @@ namespace App.Connections
 
             // Call this method once. Each call adds another file appender and another copy of this
             // logger to the root.
-            appender.MaxSizeRollBackups = log4NetLevel - 1;
+            appender.MaxSizeRollBackups = maxLogFiles - 1;
             appender.MaximumFileSize = size;
             appender.RollingStyle = RollingFileAppender.RollingMode.Size;
             // Backup numbers go before the extension, and writing always continues in the same
@@ -216,13 +215,13 @@ namespace App.Connections
             appender.StaticLogFileName = true;
             // Must run after all properties are set and before the appender is attached.
             appender.ActivateOptions();
-            h.Root.AddAppender(appender);
-            h.Root.AddAppender(this);
+            hierarchy.Root.AddAppender(appender);
+            hierarchy.Root.AddAppender(this);
             // The root passes everything down to Trace. Filtering is left to the appender
             // threshold of Info, so Debug entries never reach the file.
-            h.Root.Level = Level.Trace;
+            hierarchy.Root.Level = Level.Trace;
             // Marks the repository as configured in code.
-            h.Configured = true;
+            hierarchy.Configured = true;
         }
 
         public void Close()

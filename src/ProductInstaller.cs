@@ -48,8 +48,7 @@ namespace App.Connections
     }
     protected override void OnCommitting(IDictionary savedState)
     {
-      string foldername = string.Empty;
-      foldername = this.Context.Parameters[StringTable.GetText230()];
+      string foldername = this.Context.Parameters[StringTable.GetText230()];
       // Keeps only the folder part of the parameter. For example, "C:\App\setup.exe" becomes
       // "C:\App". A value with no backslash makes Substring throw.
       foldername = foldername.Substring(0, foldername.LastIndexOf('\\'));
@@ -93,10 +92,10 @@ namespace App.Connections
       try
       {
         // The suffix is joined by plain concatenation, so it must start with a separator.
-        string LocalAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.GetText233();
+        string RoamingAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + StringTable.GetText233();
         string UserLocalAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + StringTable.GetText233();
         string CommonAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + StringTable.GetText233();
-        DeleteDirectory(new DirectoryInfo(LocalAppDataPath));
+        DeleteDirectory(new DirectoryInfo(RoamingAppDataPath));
         DeleteDirectory(new DirectoryInfo(UserLocalAppDataPath));
         DeleteDirectory(new DirectoryInfo(CommonAppDataPath));
       }
@@ -138,13 +137,13 @@ namespace App.Connections
       {
         Uri uri = new Uri(System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location).ToLower());
         string execpath = uri.AbsoluteUri;
-        ShellWindowCollection browserobject = (ShellWindowCollection)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(StringTable.GetText236())));
+        ShellWindowCollection shellWindows = (ShellWindowCollection)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid(StringTable.GetText236())));
 
-        foreach (ShellWindow tabs in browserobject)
+        foreach (ShellWindow window in shellWindows)
         {
-          if (System.IO.Path.GetFileNameWithoutExtension(tabs.FullName).ToLower().ToLowerInvariant() == StringTable.GetText237() && tabs.LocationURL.ToLower().Contains(execpath))
+          if (System.IO.Path.GetFileNameWithoutExtension(window.FullName).ToLower().ToLowerInvariant() == StringTable.GetText237() && window.LocationURL.ToLower().Contains(execpath))
           {
-            tabs.Quit();
+            window.Quit();
           }
         }
       }
