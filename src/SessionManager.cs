@@ -191,8 +191,8 @@ namespace App.Connections
 		#region CONSTRUCTOR METHODS
 
 		public SessionManager(
-			Callbacks.ActionCallback biccth,
-			Callbacks.TextFlagsCallback bsmh,
+			Callbacks.ActionCallback connectivityCheckTimedOutHandler,
+			Callbacks.TextFlagsCallback sessionExpiredHandler,
 			Guid instanceID,
 			X509Certificate2 AuthenticationCert
 		)
@@ -203,8 +203,8 @@ namespace App.Connections
 
 			LicenseCount = 0;
 
-			BoxillaConnectivityCheckTimedOutHandler = biccth;
-			BoxillaSessionExpiredHandler = bsmh;
+			BoxillaConnectivityCheckTimedOutHandler = connectivityCheckTimedOutHandler;
+			BoxillaSessionExpiredHandler = sessionExpiredHandler;
 			instanceId = instanceID;
 			AuthenticationCertificate = AuthenticationCert;
 
@@ -716,9 +716,7 @@ namespace App.Connections
 
 				var fileVersion = FileVersionInfo.GetVersionInfo(assemblyLocation);
 
-				string result = fileVersion.ProductVersion;
-
-				Logger.AppLogger.LogDebug(StringTable.GetText087() + result);
+				Logger.AppLogger.LogDebug(StringTable.GetText087() + fileVersion.ProductVersion);
 
 				bool tls_12_enum_exists = false;
 
@@ -860,11 +858,9 @@ namespace App.Connections
 					new MediaTypeWithQualityHeaderValue(StringTable.GetText120())
 				);
 
-				var address = BoxillaUri;
-
 				try
 				{
-					Stream receiveStream = await client.GetStreamAsync(address);
+					Stream receiveStream = await client.GetStreamAsync(BoxillaUri);
 
 					var tlsclient = new TlsClientProtocol(receiveStream, new SecureRandom());
 
@@ -925,7 +921,7 @@ namespace App.Connections
 					return LogInSuccessful;
 				}
 
-				ClientCredentials exauth = new ClientCredentials
+				ClientCredentials credentials = new ClientCredentials
 				{
 					Mac = GetMacAddress(StringTable.GetText005()),
 					AppID = StringTable.GetString799(),
@@ -936,7 +932,7 @@ namespace App.Connections
 					Password = password
 				};
 
-				string encrypted_command_object_as_string = configManager.Serialize(exauth);
+				string encrypted_command_object_as_string = configManager.Serialize(credentials);
 
 				string json_payload = await SendRequestAsync(
 					HttpMethod.Post,
@@ -1202,7 +1198,7 @@ namespace App.Connections
 					return LogInSuccessful;
 				}
 
-				ClientCredentials exauth = new ClientCredentials
+				ClientCredentials credentials = new ClientCredentials
 				{
 					Mac = GetMacAddress(StringTable.GetText005()),
 					AppID = StringTable.GetString799(),
@@ -1213,7 +1209,7 @@ namespace App.Connections
 					Password = password
 				};
 
-				string encrypted_command_object_as_string = configManager.Serialize(exauth);
+				string encrypted_command_object_as_string = configManager.Serialize(credentials);
 
 				string json_payload = await SendRequestAsync(
 					HttpMethod.Post,
@@ -1746,7 +1742,7 @@ namespace App.Connections
 					return LogOutSuccessful;
 				}
 
-				ClientRegistration exauth = new ClientRegistration
+				ClientRegistration registration = new ClientRegistration
 				{
 					Mac = GetMacAddress(StringTable.GetText005()),
 					AppID = StringTable.GetString799(),
@@ -1756,7 +1752,7 @@ namespace App.Connections
 					Username = username
 				};
 
-				string encrypted_command_object_as_string = configManager.Serialize(exauth);
+				string encrypted_command_object_as_string = configManager.Serialize(registration);
 
 				json_payload = await SendRequestAsync(
 					HttpMethod.Delete,
@@ -2550,10 +2546,10 @@ namespace App.Connections
 		   string username,
 		   string connectionName,
 		   Guid connectionID,
-		   int sn
+		   int sequenceNumber
 		)
 		{
-			bool[] Logline = new bool[2];
+			bool[] heartbeatStatus = new bool[2];
 
 			string json_payload = StringTable.GetText005();
 
@@ -2569,7 +2565,7 @@ namespace App.Connections
 					HostName = GetDomainName(),
 					Username = username,
 					ConnectionName = connectionName,
-					SequenceNumber = sn
+					SequenceNumber = sequenceNumber
 				};
 
 				string encrypted_command_object_as_string = configManager.Serialize(client_interface);
@@ -2580,9 +2576,9 @@ namespace App.Connections
 					encrypted_command_object_as_string,
 					StageKind.CLIHEARTBEAT);
 
-				ApiResponse hr = configManager.Deserialize(json_payload);
+				ApiResponse heartbeatResult = configManager.Deserialize(json_payload);
 
-				if (hr != null)
+				if (heartbeatResult != null)
 				{
 					Success_Heartbeat++;
 
@@ -2590,26 +2586,26 @@ namespace App.Connections
 
 					Active = true;
 
-					if (hr.Code == 0) // BAD ERROR CODE
+					if (heartbeatResult.Code == 0) // BAD ERROR CODE
 					{
-						hr.Code = (int)ResponseCode;
+						heartbeatResult.Code = (int)ResponseCode;
 					}
 
-					switch ((HttpStatusCode)hr.Code)
+					switch ((HttpStatusCode)heartbeatResult.Code)
 					{
 						case HttpStatusCode.OK:
 
 							Logger.AppLogger.Info(StringTable.GetString867() + connectionName + StringTable.GetString868());
 
-							if (hr.Data != null)
+							if (heartbeatResult.Data != null)
 							{
-								if (hr.Data.ConnectionID == connectionID)
+								if (heartbeatResult.Data.ConnectionID == connectionID)
 								{
-									if (hr.Data.SequenceNumber == sn)
+									if (heartbeatResult.Data.SequenceNumber == sequenceNumber)
 									{
-										LicenseCount = hr.Data.LicenseCount;
+										LicenseCount = heartbeatResult.Data.LicenseCount;
 
-										Logline[1] = true;
+										heartbeatStatus[1] = true;
 									}
 									else
 									{
@@ -2634,13 +2630,13 @@ namespace App.Connections
 
 						case HttpStatusCode.InternalServerError:
 
-							if (hr.Data != null)
+							if (heartbeatResult.Data != null)
 							{
-								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + hr.Data.Message.ToString());
+								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + heartbeatResult.Data.Message.ToString());
 							}
 							else
 							{
-								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + hr.Errors[0].ToString());
+								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + heartbeatResult.Errors[0].ToString());
 							}
 
 							Failure_Heartbeat++;
@@ -2649,14 +2645,14 @@ namespace App.Connections
 
 						default:
 
-							Logger.AppLogger.Warn(StringTable.GetString869() + connectionName + StringTable.GetString843() + hr.Code.ToString() + StringTable.StringAt569());
+							Logger.AppLogger.Warn(StringTable.GetString869() + connectionName + StringTable.GetString843() + heartbeatResult.Code.ToString() + StringTable.StringAt569());
 
 							Failure_Heartbeat++;
 
 							break;
 					}
 
-					Logline[0] = true;
+					heartbeatStatus[0] = true;
 				}
 				else
 				{
@@ -2673,7 +2669,7 @@ namespace App.Connections
 				ProvideInfoForExceptions(e);
 			}
 
-			return Logline;
+			return heartbeatStatus;
 		}
 
 		/// <summary>
@@ -2685,10 +2681,10 @@ namespace App.Connections
 		   string cli_params,
 		   string connectionName,
 		   Guid connectionID,
-		   int sn
+		   int sequenceNumber
 		)
 		{
-			bool[] Logline = new bool[2];
+			bool[] heartbeatStatus = new bool[2];
 
 			string json_payload = StringTable.GetText005();
 
@@ -2704,7 +2700,7 @@ namespace App.Connections
 					HostName = GetDomainName(),
 					Cli_params = cli_params,
 					ConnectionName = connectionName,
-					SequenceNumber = sn
+					SequenceNumber = sequenceNumber
 				};
 
 				string encrypted_command_object_as_string = configManager.Serialize(client_interface);
@@ -2715,9 +2711,9 @@ namespace App.Connections
 					encrypted_command_object_as_string,
 					StageKind.CLIHEARTBEAT).ConfigureAwait(false);
 
-				ApiResponse hr = configManager.Deserialize(json_payload);
+				ApiResponse heartbeatResult = configManager.Deserialize(json_payload);
 
-				if (hr != null)
+				if (heartbeatResult != null)
 				{
 					Success_Heartbeat++;
 
@@ -2725,26 +2721,26 @@ namespace App.Connections
 
 					Active = true;
 
-					if (hr.Code == 0) // BAD ERROR CODE
+					if (heartbeatResult.Code == 0) // BAD ERROR CODE
 					{
-						hr.Code = (int)ResponseCode;
+						heartbeatResult.Code = (int)ResponseCode;
 					}
 
-					switch ((HttpStatusCode)hr.Code)
+					switch ((HttpStatusCode)heartbeatResult.Code)
 					{
 						case HttpStatusCode.OK:
 
 							Logger.AppLogger.Info(StringTable.GetString867() + connectionName + StringTable.GetString868());
 
-							if (hr.Data != null)
+							if (heartbeatResult.Data != null)
 							{
-								if (hr.Data.ConnectionID == connectionID)
+								if (heartbeatResult.Data.ConnectionID == connectionID)
 								{
-									if (hr.Data.SequenceNumber == sn)
+									if (heartbeatResult.Data.SequenceNumber == sequenceNumber)
 									{
-										LicenseCount = hr.Data.LicenseCount;
+										LicenseCount = heartbeatResult.Data.LicenseCount;
 
-										Logline[1] = true;
+										heartbeatStatus[1] = true;
 									}
 									else
 									{
@@ -2769,13 +2765,13 @@ namespace App.Connections
 
 						case HttpStatusCode.InternalServerError:
 
-							if (hr.Data != null)
+							if (heartbeatResult.Data != null)
 							{
-								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + hr.Data.Message.ToString());
+								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + heartbeatResult.Data.Message.ToString());
 							}
 							else
 							{
-								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + hr.Errors[0].ToString());
+								Logger.AppLogger.Warn(StringTable.GetString871() + connectionName + StringTable.GetString843() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + heartbeatResult.Errors[0].ToString());
 							}
 
 							Failure_Heartbeat++;
@@ -2784,14 +2780,14 @@ namespace App.Connections
 
 						default:
 
-							Logger.AppLogger.Warn(StringTable.GetString869() + connectionName + StringTable.GetString843() + hr.Code.ToString() + StringTable.StringAt569());
+							Logger.AppLogger.Warn(StringTable.GetString869() + connectionName + StringTable.GetString843() + heartbeatResult.Code.ToString() + StringTable.StringAt569());
 
 							Failure_Heartbeat++;
 
 							break;
 					}
 
-					Logline[0] = true;
+					heartbeatStatus[0] = true;
 				}
 				else
 				{
@@ -2808,7 +2804,7 @@ namespace App.Connections
 				ProvideInfoForExceptions(e);
 			}
 
-			return Logline;
+			return heartbeatStatus;
 		}
 
 		/// <summary>
@@ -3280,9 +3276,9 @@ namespace App.Connections
 					encrypted_command_object_as_string,
 					StageKind.CONNECTIVITY_CHECK).ConfigureAwait(false);
 
-				ApiResponse qmi = configManager.Deserialize(json_payload);
+				ApiResponse connectivityResult = configManager.Deserialize(json_payload);
 
-				if (qmi != null)
+				if (connectivityResult != null)
 				{
 					Success_Port_Connectivity++;
 
@@ -3290,12 +3286,12 @@ namespace App.Connections
 
 					Active = true;
 
-					if (qmi.Code == 0) // BAD ERROR CODE
+					if (connectivityResult.Code == 0) // BAD ERROR CODE
 					{
-						qmi.Code = (int)ResponseCode;
+						connectivityResult.Code = (int)ResponseCode;
 					}
 
-					switch ((HttpStatusCode)qmi.Code)
+					switch ((HttpStatusCode)connectivityResult.Code)
 					{
 						case HttpStatusCode.OK:
 
@@ -3303,9 +3299,9 @@ namespace App.Connections
 
 							Logger.AppLogger.Info(StringTable.GetString875());
 
-							if (qmi.Data != null)
+							if (connectivityResult.Data != null)
 							{
-								LicenseCount = qmi.Data.LicenseCount;
+								LicenseCount = connectivityResult.Data.LicenseCount;
 							}
 
 							break;
@@ -3314,7 +3310,7 @@ namespace App.Connections
 
 							reachable = false;
 
-							Logger.AppLogger.Warn(StringTable.GetString876() + 403 + StringTable.GetString814());
+							Logger.AppLogger.Warn(StringTable.GetString876() + ((int)HttpStatusCode.Forbidden) + StringTable.GetString814());
 
 							Active = false;
 
@@ -3328,13 +3324,13 @@ namespace App.Connections
 
 							Failure_Port_Connectivity++;
 
-							if (qmi.Data != null)
+							if (connectivityResult.Data != null)
 							{
-								Logger.AppLogger.Warn(StringTable.GetString877() + 500 + StringTable.GetText014() + qmi.Data.Message.ToString());
+								Logger.AppLogger.Warn(StringTable.GetString877() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + connectivityResult.Data.Message.ToString());
 							}
 							else
 							{
-								Logger.AppLogger.Warn(StringTable.GetString877() + 500 + StringTable.GetText014() + qmi.Errors[0].ToString());
+								Logger.AppLogger.Warn(StringTable.GetString877() + ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014() + connectivityResult.Errors[0].ToString());
 							}
 
 							Active = false;
@@ -3345,7 +3341,7 @@ namespace App.Connections
 
 							reachable = false;
 
-							Logger.AppLogger.Warn(StringTable.GetString878() + qmi.Code.ToString() + StringTable.GetString814());
+							Logger.AppLogger.Warn(StringTable.GetString878() + connectivityResult.Code.ToString() + StringTable.GetString814());
 
 							Active = false;
 
@@ -3474,27 +3470,25 @@ namespace App.Connections
 
 				builder.Query = query.ToString();
 
-				var uri = builder.Uri;
-
 				json_payload = await SendRequestAsync(
 					HttpMethod.Get,
-					uri,
+					builder.Uri,
 					encrypted_command_object_as_string,
 					StageKind.CLIFACTSQUERY
 				).ConfigureAwait(false);
 
-				ApiResponse cfqr = configManager.Deserialize(json_payload);
+				ApiResponse statusResult = configManager.Deserialize(json_payload);
 
-				if (cfqr != null)
+				if (statusResult != null)
 				{
-					Logger.AppLogger.Info(StringTable.GetString836() + cfqr?.ToString());
+					Logger.AppLogger.Info(StringTable.GetString836() + statusResult?.ToString());
 
-					if (cfqr.Code == 0) // BAD ERROR CODE
+					if (statusResult.Code == 0) // BAD ERROR CODE
 					{
-						cfqr.Code = (int)ResponseCode;
+						statusResult.Code = (int)ResponseCode;
 					}
 
-					switch ((HttpStatusCode)cfqr.Code)
+					switch ((HttpStatusCode)statusResult.Code)
 					{
 						case HttpStatusCode.OK:
 
@@ -3502,7 +3496,7 @@ namespace App.Connections
 
 							Logger.AppLogger.Info(json_payload);
 
-							status = cfqr.Data;
+							status = statusResult.Data;
 
 							break;
 
@@ -3510,24 +3504,24 @@ namespace App.Connections
 
 							AutoClosingMessageBox.Show(
 								StringTable.GetString838() + connectionName
-								+ StringTable.GetText283() + cfqr.Data?.Message.ToString(),
+								+ StringTable.GetText283() + statusResult.Data?.Message.ToString(),
 								StringTable.GetString840(),
 								5000,
 								MessageBoxButtons.OK,
 								DialogResult.None
 							);
 
-							if (cfqr.Data != null)
+							if (statusResult.Data != null)
 							{
 								Logger.AppLogger.Warn(
 									StringTable.GetString841() + connectionName +
-									StringTable.GetText028() + cfqr.Data.Message.ToString());
+									StringTable.GetText028() + statusResult.Data.Message.ToString());
 							}
 							else
 							{
 								Logger.AppLogger.Warn(
 									StringTable.GetString841() + connectionName +
-									StringTable.GetText028() + cfqr.Errors[0].ToString());
+									StringTable.GetText028() + statusResult.Errors[0].ToString());
 							}
 
 							Reset_Inactivity_Timer();
@@ -3547,13 +3541,13 @@ namespace App.Connections
 								DialogResult.None
 							);
 
-							if (cfqr.Data != null)
+							if (statusResult.Data != null)
 							{
 								Logger.AppLogger.Warn(
 									StringTable.GetString845() + connectionName +
 									StringTable.GetString843()
 									+ ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014()
-									+ cfqr.Data.Message.ToString());
+									+ statusResult.Data.Message.ToString());
 							}
 							else
 							{
@@ -3561,7 +3555,7 @@ namespace App.Connections
 									StringTable.GetString845() + connectionName +
 									StringTable.GetString843()
 									+ ((int)HttpStatusCode.InternalServerError) + StringTable.GetText014()
-									+ cfqr.Errors[0].ToString());
+									+ statusResult.Errors[0].ToString());
 							}
 
 							Reset_Inactivity_Timer();
@@ -3573,7 +3567,7 @@ namespace App.Connections
 							AutoClosingMessageBox.Show(
 								StringTable.GetString846() + connectionName
 								+ StringTable.GetString843()
-								+ cfqr.Code.ToString()
+								+ statusResult.Code.ToString()
 								+ StringTable.GetString847(),
 								StringTable.GetString848(),
 								5000,
@@ -3584,7 +3578,7 @@ namespace App.Connections
 							Logger.AppLogger.Warn(
 								StringTable.GetString846() + connectionName
 								+ StringTable.GetString843()
-								+ cfqr.Code.ToString()
+								+ statusResult.Code.ToString()
 								+ StringTable.GetString849());
 
 							Reset_Inactivity_Timer();
@@ -3663,16 +3657,16 @@ namespace App.Connections
 				);
 			}
 
-			long sentrecived = 0;
+			long highestTraffic = 0;
 
 			var mac = StringTable.GetText005();
 
 			foreach (KeyValuePair<string, long> mactraffic in macTrafficDictionary)
 			{
-				if (mactraffic.Value > sentrecived)
+				if (mactraffic.Value > highestTraffic)
 				{
 					mac = mactraffic.Key;
-					sentrecived = mactraffic.Value;
+					highestTraffic = mactraffic.Value;
 				}
 			}
 
@@ -3686,26 +3680,24 @@ namespace App.Connections
 		public static
 			string GetDomainName()
 		{
-			string domain = Environment.UserDomainName;
-
-			return domain;
+			return Environment.UserDomainName;
 		}
 
 		/// <summary>
 		/// Send a request to the Boxilla Server and return the response body.
 		/// A request that times out is retried until three attempts have been made.
 		/// </summary>
-		/// <param name="m"></param>
+		/// <param name="method"></param>
 		/// <param name="uri"></param>
 		/// <param name="encrypted_command_object_as_string"></param>
-		/// <param name="p"></param>
+		/// <param name="stage"></param>
 		/// <param name="retryCount"></param>
 		/// <returns></returns>
 		public async static Task<string> SendRequestAsync(
-			HttpMethod m,
+			HttpMethod method,
 			Uri uri,
 			string encrypted_command_object_as_string,
-			StageKind p,
+			StageKind stage,
 			int retryCount = 0
 		)
 		{
@@ -3721,7 +3713,7 @@ namespace App.Connections
 
 			try
 			{
-				httprm = BuildRequest(m, uri, encrypted_command_object_as_string);
+				httprm = BuildRequest(method, uri, encrypted_command_object_as_string);
 
 				sw.Start();
 
@@ -3740,7 +3732,7 @@ namespace App.Connections
 					responseFailed = true;
 				}
 
-				ProcessHttpResponseMessage(p, responseFailed);
+				ProcessHttpResponseMessage(stage, responseFailed);
 			}
 			catch (OperationCanceledException e)
 			{
@@ -3766,7 +3758,7 @@ namespace App.Connections
 
 					Logger.AppLogger.LogDebug(StringTable.GetString887() + retryCount.ToString() + StringTable.StringAt569());
 
-					jsonPayload = await SendRequestAsync(m, uri, encrypted_command_object_as_string, p, retryCount);
+					jsonPayload = await SendRequestAsync(method, uri, encrypted_command_object_as_string, stage, retryCount);
 				}
 				else
 				{
@@ -3790,13 +3782,13 @@ namespace App.Connections
 		/// <summary>
 		/// Build the request message with content and authorization headers for the passed endpoint.
 		/// </summary>
-		/// <param name="m"></param>
+		/// <param name="method"></param>
 		/// <param name="uri"></param>
 		/// <param name="encrypted_command_object_as_string"></param>
 		/// <returns></returns>
 		private
 			static
-			HttpRequestMessage BuildRequest(HttpMethod m, Uri uri, string encrypted_command_object_as_string)
+			HttpRequestMessage BuildRequest(HttpMethod method, Uri uri, string encrypted_command_object_as_string)
 		{
 			HttpRequestMessage httprm = null;
 
@@ -3806,11 +3798,11 @@ namespace App.Connections
 
 				content.Headers.ContentType = new MediaTypeHeaderValue(StringTable.GetText120());
 
-				if (m.Method.Equals(StringTable.GetText121()))
+				if (method.Method.Equals(StringTable.GetText121()))
 				{
 					httprm = new HttpRequestMessage
 					{
-						Method = m,
+						Method = method,
 						RequestUri = uri
 					};
 				}
@@ -3819,7 +3811,7 @@ namespace App.Connections
 					httprm = new HttpRequestMessage
 					{
 						Content = content,
-						Method = m,
+						Method = method,
 						RequestUri = uri
 					};
 				}
@@ -3841,9 +3833,7 @@ namespace App.Connections
 				else
 				{
 					// Load security token for authentication with Boxilla Server.
-					var token = JWT;
-
-					httprm.Headers.TryAddWithoutValidation(StringTable.GetText125(), StringTable.GetText127() + token);
+					httprm.Headers.TryAddWithoutValidation(StringTable.GetText125(), StringTable.GetText127() + JWT);
 				}
 
 				httprm.Headers.TryAddWithoutValidation(StringTable.GetText128(), StringTable.GetText120());
@@ -3963,14 +3953,14 @@ namespace App.Connections
 			static string
 			GetToken(HttpResponseHeaders headers)
 		{
-			string client = StringTable.GetText005();
+			string token = StringTable.GetText005();
 
 			try
 			{
 				IEnumerable<string> theHeader;
 				if (headers.TryGetValues(StringTable.GetText143(), out theHeader))
 				{
-					client = theHeader.First();
+					token = theHeader.First();
 				}
 			}
 			catch (Exception e)
@@ -3981,7 +3971,7 @@ namespace App.Connections
 				ProvideInfoForExceptions(e);
 			}
 
-			return client;
+			return token;
 		}
 
 		/// <summary>
@@ -4027,9 +4017,9 @@ namespace App.Connections
 
 		private
 			static
-			void ProcessHttpResponseMessage(StageKind p, bool responseFailed = false)
+			void ProcessHttpResponseMessage(StageKind stage, bool responseFailed = false)
 		{
-			switch (p)
+			switch (stage)
 			{
 				case StageKind.CLILAUNCH:
 
