@@ -52,11 +52,11 @@ namespace App.Connections
         private bool isWaiting;
         private int loopGeneration;
 
-        private Panel firstPage;
-        private Panel secondPage;
-        private Panel thirdPage;
-        private Panel fourthPage;
-        private Panel fifthPage;
+        private Panel listsPage;
+        private Panel settingsPage;
+        private Panel addressPage;
+        private Panel reloadPage;
+        private Panel aboutPage;
         private KryptonListBox serverListBox;
         private KryptonListBox ConnectedListView;
         private KryptonLabel captionLabel;
@@ -85,10 +85,10 @@ namespace App.Connections
 
         public ConnectionForm()
         {
-            connectionList = new RemoteSessionManager(ShowStatusMessage, PostConnectionUpdate, ScheduleRefresh, ApplyConnectionMode);
+            connectionList = new RemoteSessionManager(OnConnectionProcessEnded, PostConnectionUpdate, ScheduleRefresh, ApplyConnectionMode);
             InitializeComponent();
             isRunning = true;
-            Shown += (sender, e) => ApplySettingsDeferred();
+            Shown += (sender, e) => RunBackgroundLoopDeferred();
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace App.Connections
             ConnectedListView = new KryptonListBox { Dock = DockStyle.Top, Height = 200 };
             ConnectedListView.Click += OnConnectedClick;
             ConnectedListView.KeyDown += OnConnectedKeyDown;
-            firstPage = NewPage(ConnectedListView, serverListBox, searchTextBox);
+            listsPage = NewPage(ConnectedListView, serverListBox, searchTextBox);
 
             // Second page: the settings.
             autoLogInCheckBox = new KryptonCheckBox { Dock = DockStyle.Top };
@@ -164,17 +164,17 @@ namespace App.Connections
             KryptonButton saveButton = new KryptonButton { Dock = DockStyle.Top };
             saveButton.Values.Text = nameof(OnSettingsSave);
             saveButton.Click += OnSettingsSave;
-            secondPage = NewPage(saveButton, profileComboBox, autoConnectCheckBox, aspectLockCheck, autoLogInCheckBox);
+            settingsPage = NewPage(saveButton, profileComboBox, autoConnectCheckBox, aspectLockCheck, autoLogInCheckBox);
 
             // Third page: the server address.
             pathTextBox = new KryptonTextBox { Dock = DockStyle.Top, ReadOnly = true };
-            thirdPage = NewPage(pathTextBox);
+            addressPage = NewPage(pathTextBox);
 
             // Fourth page: back to the lists.
             KryptonButton reloadButton = new KryptonButton { Dock = DockStyle.Top };
             reloadButton.Values.Text = nameof(OnReloadClick);
             reloadButton.Click += OnReloadClick;
-            fourthPage = NewPage(reloadButton);
+            reloadPage = NewPage(reloadButton);
 
             // Fifth page: about and the support link.
             messageLabel = new Label { Dock = DockStyle.Top };
@@ -185,9 +185,9 @@ namespace App.Connections
             KryptonButton backButton = new KryptonButton { Dock = DockStyle.Top };
             backButton.Values.Text = nameof(OnReloadClick);
             backButton.Click += OnReloadClick;
-            fifthPage = NewPage(backButton, helpLinkLabel, infoLabel, hintLabel, messageLabel);
+            aboutPage = NewPage(backButton, helpLinkLabel, infoLabel, hintLabel, messageLabel);
 
-            Controls.AddRange(new Control[] { fifthPage, fourthPage, thirdPage, secondPage, firstPage, exitButton, connectedLabel, captionLabel, menuBar });
+            Controls.AddRange(new Control[] { aboutPage, reloadPage, addressPage, settingsPage, listsPage, exitButton, connectedLabel, captionLabel, menuBar });
             MainMenuStrip = menuBar;
             SetPanelVisibility(true, false, false, false, false);
             ApplyDisconnectedStatus();
@@ -262,7 +262,7 @@ namespace App.Connections
                 connectionList.MarkApplicationClosing();
                 if (connectionList.IsBoxillaMode())
                 {
-                    await connectionList.RefreshLicenseAsync();
+                    await connectionList.LogoutAsync();
                 }
                 connectionList.CloseAllConnections();
             }

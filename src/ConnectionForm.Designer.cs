@@ -307,7 +307,7 @@ namespace App.Connections
             {
                 if (ConnectedListView.SelectedItem != null)
                 {
-                    bool[] active_connection = new bool[2];
+                    bool[] connectionStatus = new bool[2];
                     if (connectionList.ActiveConnections.Count > 0)
                     {
                         string selected = ConnectedListView.SelectedItem.ToString();
@@ -319,22 +319,20 @@ namespace App.Connections
                         }
                         if (!connectionList.SaveWindowLayout(selected))
                         {
-                            active_connection = connectionList.GetConnectionStatus(selected);
-                            if (active_connection[0])
+                            connectionStatus = connectionList.GetConnectionStatus(selected);
+                            if (connectionStatus[0])
                             {
-                                if (active_connection[1])
+                                if (connectionStatus[1])
                                 {
-                                    string name = selected;
-                                    this.AddAvailable(name);
-                                    RemoveConnected(name);
+                                    this.AddAvailable(selected);
+                                    RemoveConnected(selected);
                                     RefreshLists();
                                 }
                             }
                             else
                             {
-                                string name = selected;
-                                this.AddAvailable(name);
-                                RemoveConnected(name);
+                                this.AddAvailable(selected);
+                                RemoveConnected(selected);
                                 RefreshLists();
                             }
                         }
@@ -408,24 +406,24 @@ namespace App.Connections
             {
                 isStarted = true;
                 string searchText = searchTextBox.Text.ToUpper();
-                List<string> list = new List<string>();
+                List<string> filteredList = new List<string>();
                 if (searchText == StringTable.GetText005())
                 {
-                    list = connectionList.Connections;
+                    filteredList = connectionList.Connections;
                 }
                 else
                 {
                     for (int i = 0; i < connectionList.Connections.Count; i++)
                     {
-                        string text2 = connectionList.Connections[i];
-                        if (text2.ToUpper().Contains(searchText))
+                        string connectionName = connectionList.Connections[i];
+                        if (connectionName.ToUpper().Contains(searchText))
                         {
-                            list.Add(text2);
+                            filteredList.Add(connectionName);
                         }
                     }
                 }
                 this.ClearConnections(false);
-                this.RefreshAvailableList(list);
+                this.RefreshAvailableList(filteredList);
             }
             catch (Exception ex)
             {
@@ -453,8 +451,7 @@ namespace App.Connections
         {
             try
             {
-                String BIpAddress = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.BoxillaIPAddress));
-                pathTextBox.Text = BIpAddress;
+                pathTextBox.Text = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.BoxillaIPAddress));
             }
             catch (Exception ex)
             {
@@ -557,7 +554,7 @@ namespace App.Connections
 
         private void OnSettingsSave(object sender, EventArgs e)
         {
-            bool flag = true;
+            bool returnToList = true;
             try
             {
                 if (autoLogInCheckBox.Checked)
@@ -578,7 +575,7 @@ namespace App.Connections
                 }
                 AppSettings.Default.WindowResolution = profileComboBox.Text;
                 AppSettings.Default.Save();
-                if (flag)
+                if (returnToList)
                 {
                     AppSettings.Default.Save();
                     this.SetPanelVisibilityDeferred(true, false, false, false, false);
@@ -713,7 +710,7 @@ namespace App.Connections
             }
         }
 
-        public void ShowStatusMessage(string name)
+        public void OnConnectionProcessEnded(string name)
         {
             try
             {
@@ -737,7 +734,7 @@ namespace App.Connections
             }
         }
 
-        public void PostStatusMessage(string name)
+        public void PostKillConnectionProcess(string name)
         {
             try
             {
@@ -837,7 +834,7 @@ namespace App.Connections
             return Task.Run(new Func<Task<bool>>(validator.ValidateAsync)).Result;
         }
 
-        public void PostConnectionUpdate(string name, int delay)
+        public void PostConnectionUpdate(string name, int reconnectAttempt)
         {
             try
             {
@@ -846,17 +843,17 @@ namespace App.Connections
                     if (InvokeRequired)
                     {
                         ConnectionUpdateDelegate handler = this.ApplyConnectionUpdateAsync;
-                        BeginInvoke(handler, name, delay);
+                        BeginInvoke(handler, name, reconnectAttempt);
                     }
                     else
                     {
-                        this.ApplyConnectionUpdateAsync(name, delay);
+                        this.ApplyConnectionUpdateAsync(name, reconnectAttempt);
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText351() + delay.ToString() + StringTable.GetText352() + name + StringTable.GetText353() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText351() + reconnectAttempt.ToString() + StringTable.GetText352() + name + StringTable.GetText353() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -893,7 +890,7 @@ namespace App.Connections
             {
                 if (InvokeRequired)
                 {
-                    CloseHandler handler = RefreshListsCore;
+                    RefreshListsHandler handler = RefreshListsCore;
                     BeginInvoke(handler);
                 }
                 else
@@ -999,7 +996,7 @@ namespace App.Connections
             }
         }
 
-        private void ApplySettingsDeferred()
+        private void RunBackgroundLoopDeferred()
         {
             try
             {
@@ -1020,18 +1017,18 @@ namespace App.Connections
             }
         }
 
-        private void SetPanelVisibilityDeferred(bool showFirst, bool showSecond, bool showThird, bool showFourth, bool showFifth)
+        private void SetPanelVisibilityDeferred(bool showLists, bool showSettings, bool showAddress, bool showReload, bool showAbout)
         {
             try
             {
                 if (InvokeRequired)
                 {
                     PanelVisibilityDelegate handler = this.SetPanelVisibility;
-                    BeginInvoke(handler, showFirst, showSecond, showThird, showFourth, showFifth);
+                    BeginInvoke(handler, showLists, showSettings, showAddress, showReload, showAbout);
                 }
                 else
                 {
-                    this.SetPanelVisibility(showFirst, showSecond, showThird, showFourth, showFifth);
+                    this.SetPanelVisibility(showLists, showSettings, showAddress, showReload, showAbout);
                 }
             }
             catch (Exception ex)
@@ -1042,13 +1039,13 @@ namespace App.Connections
             }
         }
 
-        private void SetPanelVisibility(bool showFirst, bool showSecond, bool showThird, bool showFourth, bool showFifth)
+        private void SetPanelVisibility(bool showLists, bool showSettings, bool showAddress, bool showReload, bool showAbout)
         {
-            firstPage.Visible = showFirst;
-            secondPage.Visible = showSecond;
-            thirdPage.Visible = showThird;
-            fourthPage.Visible = showFourth;
-            fifthPage.Visible = showFifth;
+            listsPage.Visible = showLists;
+            settingsPage.Visible = showSettings;
+            addressPage.Visible = showAddress;
+            reloadPage.Visible = showReload;
+            aboutPage.Visible = showAbout;
         }
 
         public void ApplyConnectionMode(string name, bool disconnectAll, bool restart, bool logOut)
@@ -1089,7 +1086,7 @@ namespace App.Connections
                 {
                     isWaiting = false;
                     this.isRunning = restart;
-                    this.ApplySettingsDeferred();
+                    this.RunBackgroundLoopDeferred();
                 }
             }
             catch (Exception ex)

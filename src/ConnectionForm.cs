@@ -18,14 +18,14 @@ namespace App.Connections
     {
         #region delegates
 
-        private delegate void StatusMessageDelegate(string message);
+        private delegate void StatusMessageDelegate(string connectionName);
         private delegate void ConnectionUpdateDelegate(string connectionName, int reconnectAttempt);
         private delegate void RefreshHandler();
         private delegate void ConnectedIconDelegate(bool connected);
         private delegate void ClearConnectedDelegate();
-        private delegate void CloseHandler();
+        private delegate void RefreshListsHandler();
         private delegate void ApplySettingsDelegate();
-        private delegate void PanelVisibilityDelegate(bool first, bool second, bool third, bool fourth, bool fifth);
+        private delegate void PanelVisibilityDelegate(bool showLists, bool showSettings, bool showAddress, bool showReload, bool showAbout);
         private delegate void ConnectionChangedHandler(string connectionName, bool first, bool second, bool third);
 
         #endregion delegates
@@ -49,7 +49,7 @@ namespace App.Connections
 
             internal async Task<bool> ValidateAsync()
             {
-                return await Form.connectionList.RegisterConnectionAsync(userName, Form.connectionList.GetConnectionId(userName));
+                return await Form.connectionList.TerminateConnectionAsync(userName, Form.connectionList.GetConnectionId(userName));
             }
         }
 

@@ -19,11 +19,11 @@ namespace App.Connections
     public class RemoteSessionManager
     {
         #region Parameters
-        // callback handed to each new connection
-        private Callbacks.TextCallback CreateNewConnection;
+        // handed to each new connection; told the connection name when its client process ends
+        private Callbacks.TextCallback ProcessEnded;
 
-        // callback handed to each new connection
-        private Callbacks.TextIndexCallback StartStopNewConnection;
+        // handed to each new connection; told the connection name and index when a heartbeat is due
+        private Callbacks.TextIndexCallback HeartbeatDue;
 
         // retries Boxilla API server connections
         private Callbacks.ActionCallback RetryBoxillaAPI;
@@ -204,7 +204,7 @@ namespace App.Connections
         #endregion Properties
 
         #region Constructors
-        public RemoteSessionManager(Callbacks.TextCallback CNC, Callbacks.TextIndexCallback SSNC, Callbacks.ActionCallback RBC, Callbacks.TextFlagsCallback CC)
+        public RemoteSessionManager(Callbacks.TextCallback processEnded, Callbacks.TextIndexCallback heartbeatDue, Callbacks.ActionCallback RBC, Callbacks.TextFlagsCallback CC)
         {
             // This must run before SessionManager is built below, because it replaces the static
             // currentCertificate that is handed to it. With null bytes the previous static value
@@ -231,8 +231,8 @@ namespace App.Connections
             // field after construction reaches MaxMissedHeartbeats only through ResetState.
             this._maxMisses = this.defaultMissedHeartbeats;
 
-            this.CreateNewConnection = CNC;
-            this.StartStopNewConnection = SSNC;
+            this.ProcessEnded = processEnded;
+            this.HeartbeatDue = heartbeatDue;
             this.RetryBoxillaAPI = RBC;
             this.CloseConnection = CC;
         }
@@ -253,7 +253,7 @@ namespace App.Connections
             {
                 // A new RdpConnection is made for each attempt. If the gate below refuses, it is
                 // never added to any list.
-                RdpConnection controls = new RdpConnection(this.CreateNewConnection, this.StartStopNewConnection);
+                RdpConnection controls = new RdpConnection(this.ProcessEnded, this.HeartbeatDue);
                 if (DemoMode.Demo)
                 {
                     // One index reads every per-connection DemoMode array, so those arrays must
@@ -380,7 +380,7 @@ namespace App.Connections
             bool connectionExists = false;
             try
             {
-                RdpConnection controls = new RdpConnection(this.CreateNewConnection, this.StartStopNewConnection);
+                RdpConnection controls = new RdpConnection(this.ProcessEnded, this.HeartbeatDue);
                 if (DemoMode.Demo)
                 {
                     int index = DemoMode.FindConnectionIndex(username);
@@ -480,26 +480,26 @@ namespace App.Connections
         /// <summary>
         /// Configure a connection against the license.
         /// </summary>
-        /// <param name="connectionName">The connection name.</param>
-        /// <param name="count">The count passed on to the API server.</param>
+        /// <param name="serverAddress">The API server address.</param>
+        /// <param name="attempts">The attempt count passed on to the API server.</param>
         /// <param name="forceRefresh">Whether to force a refresh.</param>
         /// <returns>true - success; false - failure</returns>
-        public async Task<bool> ConnectWithLicenseAsync(string connectionName, int count, bool forceRefresh)
+        public async Task<bool> ConnectWithLicenseAsync(string serverAddress, int attempts, bool forceRefresh)
         {
             // The last argument always equals TestMode.
             if (TestMode)
-                return await this._partner.ConfigureAsync(connectionName, count, forceRefresh, true);
+                return await this._partner.ConfigureAsync(serverAddress, attempts, forceRefresh, true);
             else
-                return await this._partner.ConfigureAsync(connectionName, count, forceRefresh, false);
+                return await this._partner.ConfigureAsync(serverAddress, attempts, forceRefresh, false);
         }
         #endregion Async
 
         /// <summary>
         /// Store the window placement of a connection and close its process.
         /// </summary>
-        /// <param name="username">The connection to close.</param>
+        /// <param name="connectionName">The connection to close.</param>
         /// <returns>true - success; false - failure</returns>
-        public bool SaveWindowLayout(string username)
+        public bool SaveWindowLayout(string connectionName)
         {
             // True only when a matching live connection was found, its layout step did not throw,
             // and CloseProcess reported success.
@@ -513,7 +513,7 @@ namespace App.Connections
                         // Entries whose process is not alive are skipped even when the name
                         // matches, and only the first live match is handled. The name may be bare
                         // or carry the GetText019 suffix.
-                        if (this.ActiveConnections[idx].ConnectionName.Equals(username) || this.ActiveConnections[idx].ConnectionName.Equals(username + StringTable.GetText019()))
+                        if (this.ActiveConnections[idx].ConnectionName.Equals(connectionName) || this.ActiveConnections[idx].ConnectionName.Equals(connectionName + StringTable.GetText019()))
                         {
                             Process process = Process.GetProcessById(this.ActiveConnections[idx].rdpProcess.Id);
                             string windowTitle = process.MainWindowTitle;
@@ -570,7 +570,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText013() + username + StringTable.GetText014() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText013() + connectionName + StringTable.GetText014() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
                 closed = false;
@@ -581,9 +581,9 @@ namespace App.Connections
         /// <summary>
         /// Query whether a connection exists and whether its process has exited.
         /// </summary>
-        /// <param name="username">The connection to query.</param>
+        /// <param name="connectionName">The connection to query.</param>
         /// <returns>[0] - connection found; [1] - process exited</returns>
-        public bool[] GetConnectionStatus(string username)
+        public bool[] GetConnectionStatus(string connectionName)
         {
             bool[] status = new bool[2];
             bool exited = false;
@@ -594,7 +594,7 @@ namespace App.Connections
                 // exited flag. No match returns [false, false], the same as an exception.
                 for (int idx = 0; idx < this.ActiveConnections.Count; idx++)
                 {
-                    if (this.ActiveConnections[idx].ConnectionName.Equals(username) || this.ActiveConnections[idx].ConnectionName.Equals(username + StringTable.GetText019()))
+                    if (this.ActiveConnections[idx].ConnectionName.Equals(connectionName) || this.ActiveConnections[idx].ConnectionName.Equals(connectionName + StringTable.GetText019()))
                     {
                         found = true;
                         exited = this.ActiveConnections[idx].IsExited();
@@ -663,15 +663,15 @@ namespace App.Connections
         /// <summary>
         /// Apply connection specifications to an active connection.
         /// </summary>
-        /// <param name="username">The connection to update.</param>
+        /// <param name="connectionName">The connection to update.</param>
         /// <param name="spec">The connection specifications.</param>
-        public void ApplyConnectionParams(string username, ConnectionData spec)
+        public void ApplyConnectionParams(string connectionName, ConnectionData spec)
         {
             try
             {
                 for (int idx = 0; idx < this.ActiveConnections.Count; idx++)
                 {
-                    if (this.ActiveConnections[idx].ConnectionName.Equals(username) || this.ActiveConnections[idx].ConnectionName.Equals(username + StringTable.GetText019()))
+                    if (this.ActiveConnections[idx].ConnectionName.Equals(connectionName) || this.ActiveConnections[idx].ConnectionName.Equals(connectionName + StringTable.GetText019()))
                     {
                         this.ActiveConnections[idx].BuildRdpFile(spec, this.Username);
                         break;
@@ -689,8 +689,8 @@ namespace App.Connections
         /// <summary>
         /// Refresh an active connection.
         /// </summary>
-        /// <param name="username">The connection to refresh.</param>
-        public void RefreshConnection(string username)
+        /// <param name="connectionName">The connection to refresh.</param>
+        public void RefreshConnection(string connectionName)
         {
             try
             {
@@ -698,16 +698,16 @@ namespace App.Connections
                 {
                     // Only an exact name match is refreshed. A name with the GetText019 suffix,
                     // which the other lookups accept, is skipped.
-                    if (this.ActiveConnections[idx].ConnectionName.Equals(username))
+                    if (this.ActiveConnections[idx].ConnectionName.Equals(connectionName))
                     {
-                        this.ActiveConnections[idx].SetConnectionName(username);
+                        this.ActiveConnections[idx].SetConnectionName(connectionName);
                         break;
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText026() + username + StringTable.GetText014() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText026() + connectionName + StringTable.GetText014() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -719,18 +719,18 @@ namespace App.Connections
         /// <summary>
         /// Issues a heartbeat to a given connection.
         /// </summary>
-        /// <param name="username">The connection to which to send a heartbeat.</param>
+        /// <param name="connectionName">The connection to which to send a heartbeat.</param>
         /// <param name="connectionId">The GUID of the connection.</param>
-        /// <param name="interval">The heartbeat index.</param>
-        public async Task HandleHeartbeatAsync(string username, Guid connectionId, int interval)
+        /// <param name="heartbeatIndex">The heartbeat index.</param>
+        public async Task HandleHeartbeatAsync(string connectionName, Guid connectionId, int heartbeatIndex)
         {
             try
             {
                 // build and issue the heartbeat
-                bool[] heartbeatCheck = await this._partner.HeartbeatAsync(this.sessionId, this.Username, username, connectionId, interval);
+                bool[] heartbeatCheck = await this._partner.HeartbeatAsync(this.sessionId, this.Username, connectionName, connectionId, heartbeatIndex);
                 // find the controls object for the connection
-                RdpConnection controls = this.FindConnection(username);
-                // A username with no active connection leaves controls null; every branch below
+                RdpConnection controls = this.FindConnection(connectionName);
+                // A name with no active connection leaves controls null; every branch below
                 // then throws into the catch, so nothing is closed or shown. heartbeatCheck must
                 // hold two entries whenever the first is true. A false first entry closes with
                 // flags (true, true, false), where a reached server closes with (false, false,
@@ -743,42 +743,42 @@ namespace App.Connections
                         // The miss count is reset just before this check, so it can be true only
                         // when MaxMissedHeartbeats is 0 or less or the reset threw. Example: with
                         // the default 4, the count is 0 after the reset, and 0 >= 4 is false.
-                        this.ConfirmHeartbeat(controls, username);
+                        this.ConfirmHeartbeat(controls, connectionName);
                         if (this.HeartbeatExceeded(controls))
                         {
-                            Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetText028());
-                            this.CloseConnection?.Invoke(username, false, false, false);
-                            AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetString921(),
+                            Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetText028());
+                            this.CloseConnection?.Invoke(connectionName, false, false, false);
+                            AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetString921(),
                                 StringTable.GetString922(), 5000);
                         }
                     }
                     else
                     {
-                        this.SendHeartbeat(controls, username);
+                        this.SendHeartbeat(controls, connectionName);
                         if (this.HeartbeatExceeded(controls))
                         {
-                            Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetText028());
-                            this.CloseConnection?.Invoke(username, false, false, false);
-                            AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetString921(),
+                            Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetText028());
+                            this.CloseConnection?.Invoke(connectionName, false, false, false);
+                            AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetString921(),
                                 StringTable.GetString922(), 5000);
                         }
                     }
                 }
                 else
                 {
-                    this.SendHeartbeat(controls, username);
+                    this.SendHeartbeat(controls, connectionName);
                     if (this.HeartbeatExceeded(controls))
                     {
-                        Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetText028());
-                        this.CloseConnection?.Invoke(username, true, true, false);
-                        AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + username + StringTable.GetString923(),
+                        Logger.AppLogger.Error(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetText028());
+                        this.CloseConnection?.Invoke(connectionName, true, true, false);
+                        AutoClosingMessageBox.Show(this.MaxMissedHeartbeats + StringTable.GetText015() + connectionName + StringTable.GetString923(),
                             StringTable.GetString922(), 5000);
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetString781() + interval.ToString() + StringTable.GetString782() + username + StringTable.GetText028() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetString781() + heartbeatIndex.ToString() + StringTable.GetString782() + connectionName + StringTable.GetText028() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -899,12 +899,12 @@ namespace App.Connections
                     if (File.Exists(usrPath))
                         File.Delete(usrPath);
                     // On success both files are rewritten: one holds the current Unix time in
-                    // seconds, the other the username, each passed through Base64Encode. An
+                    // seconds, the other the username, each passed through EncryptForStorage. An
                     // exception here comes after logInSuccessful is set, so the method still
                     // returns true without the files.
                     string tStamp = DateTimeOffset.Now.ToUnixTimeSeconds().ToString();
-                    File.WriteAllText(accPath, this.Base64Encode(tStamp));
-                    File.WriteAllText(usrPath, this.Base64Encode(username));
+                    File.WriteAllText(accPath, this.EncryptForStorage(tStamp));
+                    File.WriteAllText(usrPath, this.EncryptForStorage(username));
                 }
             }
             catch (Exception ex)
@@ -953,8 +953,8 @@ namespace App.Connections
                     if (File.Exists(usrPath))
                         File.Delete(usrPath);
                     string tStamp = DateTimeOffset.Now.ToUnixTimeSeconds().ToString();
-                    File.WriteAllText(accPath, this.Base64Encode(tStamp));
-                    File.WriteAllText(usrPath, this.Base64Encode(username));
+                    File.WriteAllText(accPath, this.EncryptForStorage(tStamp));
+                    File.WriteAllText(usrPath, this.EncryptForStorage(username));
                 }
             }
             catch (Exception ex)
@@ -979,7 +979,7 @@ namespace App.Connections
         /// Method for calling the logout methodology of the API server.
         /// </summary>
         /// <returns>true - success; false - failure</returns>
-        public async Task<bool> RefreshLicenseAsync()
+        public async Task<bool> LogoutAsync()
         {
             return await this.Boxilla.LogoutAsync(this.sessionId, this.Username, this.IsDemoMode());
         }
@@ -996,23 +996,23 @@ namespace App.Connections
         /// <summary>
         /// Retrieve the connection specifications.
         /// </summary>
-        /// <param name="username">Connection name.</param>
-        /// <param name="managerGuid">GUID of the connection.</param>
+        /// <param name="connectionName">Connection name.</param>
+        /// <param name="connectionGuid">GUID of the connection.</param>
         /// <returns>The connection specifications.</returns>
-        public async Task<ConnectionData> GetConnectionInfoAsync(string username, Guid managerGuid)
+        public async Task<ConnectionData> GetConnectionInfoAsync(string connectionName, Guid connectionGuid)
         {
-            return await Boxilla.LaunchConnectionAsync(this.sessionId, username, managerGuid);
+            return await Boxilla.LaunchConnectionAsync(this.sessionId, connectionName, connectionGuid);
         }
 
         /// <summary>
         /// Close a connection at the API server.
         /// </summary>
-        /// <param name="username">Connection name.</param>
-        /// <param name="managerGuid">GUID of the connection.</param>
+        /// <param name="connectionName">Connection name.</param>
+        /// <param name="connectionGuid">GUID of the connection.</param>
         /// <returns>true - success; false - failure.</returns>
-        public async Task<bool> RegisterConnectionAsync(string username, Guid managerGuid)
+        public async Task<bool> TerminateConnectionAsync(string connectionName, Guid connectionGuid)
         {
-            return await Boxilla.TerminateConnectionAsync(this.sessionId, username, managerGuid, this.IsDemoMode());
+            return await Boxilla.TerminateConnectionAsync(this.sessionId, connectionName, connectionGuid, this.IsDemoMode());
         }
         #endregion Async
         #endregion Boxilla
@@ -1060,7 +1060,7 @@ namespace App.Connections
         /// Public level control: load the demo mode settings.
         /// </summary>
         /// <returns>true - success; false - failure</returns>
-        public bool ExitDemoMode()
+        public bool LoadDemoMode()
         {
             // RefreshConnections reads DemoMode.Demo after LoadDemo, so the list comes from the
             // demo settings only if loading left that flag set, whatever status is.
@@ -1074,10 +1074,10 @@ namespace App.Connections
         /// <summary>
         /// Public level control: reset the state and disable the demo mode.
         /// </summary>
-        public void EnterDemoMode()
+        public void LeaveDemoMode()
         {
             // ResetState runs before DisableDemo, and the connection list is not rebuilt here.
-            // Connections stays empty until the next login or ExitDemoMode.
+            // Connections stays empty until the next login or LoadDemoMode.
             this.ResetState();
             DemoMode.DisableDemo();
         }
@@ -1271,11 +1271,11 @@ namespace App.Connections
         }
 
         /// <summary>
-        /// Find the connection object based on the username.
+        /// Find the connection object based on the connection name.
         /// </summary>
-        /// <param name="username">Username corresponding to the target connection.</param>
-        /// <returns>The username's connection object.</returns>
-        public RdpConnection FindConnection(string username)
+        /// <param name="connectionName">Name of the target connection.</param>
+        /// <returns>The named connection object.</returns>
+        public RdpConnection FindConnection(string connectionName)
         {
             // Returns the first match in list order, accepting the bare name or the name plus the
             // GetText019 suffix; null when nothing matches.
@@ -1284,7 +1284,7 @@ namespace App.Connections
             {
                 for (int idx = 0; idx < this.ActiveConnections.Count; idx++)
                 {
-                    if (this.ActiveConnections[idx].ConnectionName.Equals(username) || this.ActiveConnections[idx].ConnectionName.Equals(username + StringTable.GetText019()))
+                    if (this.ActiveConnections[idx].ConnectionName.Equals(connectionName) || this.ActiveConnections[idx].ConnectionName.Equals(connectionName + StringTable.GetText019()))
                     {
                         found = this.ActiveConnections[idx];
                         break;
@@ -1293,7 +1293,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText027() + username + StringTable.GetText028() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText027() + connectionName + StringTable.GetText028() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -1304,8 +1304,8 @@ namespace App.Connections
         /// Increment the miss count for a heartbeat that has been missed.
         /// </summary>
         /// <param name="controls">The connection object.</param>
-        /// <param name="username">The connection name.</param>
-        public void SendHeartbeat(RdpConnection controls, string username)
+        /// <param name="connectionName">The connection name.</param>
+        public void SendHeartbeat(RdpConnection controls, string connectionName)
         {
             try
             {
@@ -1313,7 +1313,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText029() + username + StringTable.GetText028() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText029() + connectionName + StringTable.GetText028() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -1323,8 +1323,8 @@ namespace App.Connections
         /// Reset the miss count for a heartbeat that has been received.
         /// </summary>
         /// <param name="controls">The connection object.</param>
-        /// <param name="username">The connection name.</param>
-        public void ConfirmHeartbeat(RdpConnection controls, string username)
+        /// <param name="connectionName">The connection name.</param>
+        public void ConfirmHeartbeat(RdpConnection controls, string connectionName)
         {
             try
             {
@@ -1332,7 +1332,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error(StringTable.GetText030() + username + StringTable.GetText028() + ex.Source);
+                Logger.AppLogger.Error(StringTable.GetText030() + connectionName + StringTable.GetText028() + ex.Source);
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
@@ -1347,7 +1347,7 @@ namespace App.Connections
         {
             // With a null controls the catch reads controls.ConnectionName and throws again, so
             // the exception leaves this method.
-            bool retributed = false;
+            bool thresholdReached = false;
             try
             {
                 // The >= means the threshold-th miss in a row trips it. With the default 4, misses
@@ -1357,7 +1357,7 @@ namespace App.Connections
                 {
                     this.Boxilla.StopConnectivityTimer();
                     this.Boxilla.StopInactivityTimer();
-                    retributed = true;
+                    thresholdReached = true;
                 }
             }
             catch (Exception ex)
@@ -1366,7 +1366,7 @@ namespace App.Connections
                 Logger.AppLogger.LogDebug(ex.StackTrace);
                 Logger.AppLogger.LogDebug(ex.Message);
             }
-            return retributed;
+            return thresholdReached;
         }
 
         /// <summary>
@@ -1418,7 +1418,7 @@ namespace App.Connections
         /// </summary>
         /// <param name="input">string to be encoded.</param>
         /// <returns>Encoded representation of the input.</returns>
-        private string Base64Encode(string input)
+        private string EncryptForStorage(string input)
         {
             string output = StringTable.GetText005();
             try

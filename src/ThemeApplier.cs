@@ -52,8 +52,8 @@ namespace App.Connections
         public static void ApplyThemeToControl(Control control)
         {
 
-            if ((object)control is MenuStrip) {
-                var c = (MenuStrip)(object)control;
+            if (control is MenuStrip) {
+                var c = (MenuStrip)control;
                 c.Renderer = new DarkMenuRenderer();
                 c.BackColor = ThemeColors.Background;
                 c.ForeColor = ThemeColors.Foreground;
@@ -64,8 +64,8 @@ namespace App.Connections
 
 
             foreach (var item in control.Controls) {
-                if ((object)item is ListBox) {
-                    var c = (ListBox)(object)item;
+                if (item is ListBox) {
+                    var c = (ListBox)item;
                     c.BackColor = ThemeColors.Background;
                     c.ForeColor = ThemeColors.Foreground;
                 }

@@ -98,12 +98,12 @@ namespace App.Connections
             sessionManager = manager;
             // The saved name is stored in protected form and must be unprotected before it is
             // shown. It is placed in the box only when remembering is on.
-            string value = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.EmeraldUserName));
-            if (AppSettings.Default.EmeraldUserName != StringTable.GetText005() || value != StringTable.GetText005())
+            string savedUserName = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.EmeraldUserName));
+            if (AppSettings.Default.EmeraldUserName != StringTable.GetText005() || savedUserName != StringTable.GetText005())
             {
                 if (AppSettings.Default.RememberEmeraldCredentials)
                 {
-                    ((System.Windows.Forms.Control)usernameTextBox).Text = value;
+                    usernameTextBox.Text = savedUserName;
                 }
             }
             if (AppSettings.Default.RememberEmeraldCredentials)
@@ -114,11 +114,11 @@ namespace App.Connections
             // succeeded before the form is shown, without calling the session manager.
             if (AppSettings.Default.autoLogIn)
             {
-                string text = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.password));
-                ((System.Windows.Forms.Control)usernameTextBox).Text = value;
-                ((System.Windows.Forms.Control)passwordTextBox).Text = text;
-                value = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.EmeraldUserName));
-                ((System.Windows.Forms.Control)usernameTextBox).Text = value;
+                string savedPassword = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.password));
+                usernameTextBox.Text = savedUserName;
+                passwordTextBox.Text = savedPassword;
+                savedUserName = CredentialProtector.ToPlainString(CredentialProtector.UnprotectToSecureString(AppSettings.Default.EmeraldUserName));
+                usernameTextBox.Text = savedUserName;
                 LoginSucceeded = true;
                 ShouldClose = false;
             }
@@ -133,7 +133,7 @@ namespace App.Connections
                 // Releasing mouse capture and then sending WM_NCLBUTTONDOWN with HTCAPTION makes
                 // Windows run its own title-bar drag. This is how the borderless form is moved by
                 // its title label and logo.
-                SendMessage(((System.Windows.Forms.Control)this).Handle, 161, 2, 0);
+                SendMessage(Handle, WmNcLButtonDown, HtCaption, 0);
             }
         }
 
@@ -143,7 +143,7 @@ namespace App.Connections
         /// </summary>
         public async void OnLoginClick(object sender, EventArgs e)
         {
-            ((System.Windows.Forms.Control)loginButton).Enabled = false;
+            loginButton.Enabled = false;
             await LoginAsync();
         }
 
@@ -152,19 +152,19 @@ namespace App.Connections
             ShouldClose = false;
             // The name is captured before any await, so edits made while the request runs do not
             // change which name is sent.
-            lastUsername = ((System.Windows.Forms.Control)usernameTextBox).Text;
+            lastUsername = usernameTextBox.Text;
             try
             {
-                // With stay-signed-in, ExitDemoMode's result is the outcome and the credential
+                // With stay-signed-in, LoadDemoMode's result is the outcome and the credential
                 // check is skipped. Otherwise demo mode is entered first and the credentials
                 // decide.
                 if (GetStaySignedIn())
                 {
-                    LoginSucceeded = sessionManager.ExitDemoMode();
+                    LoginSucceeded = sessionManager.LoadDemoMode();
                 }
                 else if (sessionManager != null)
                 {
-                    sessionManager.EnterDemoMode();
+                    sessionManager.LeaveDemoMode();
                     await ValidateCredentialsAsync();
                 }
                 // Only a successful login saves the remember choice and writes the name and
@@ -172,14 +172,14 @@ namespace App.Connections
                 if (LoginSucceeded)
                 {
                     SaveRememberOption();
-                    AppSettings.Default.password = CredentialProtector.ProtectSecureString(CredentialProtector.ToSecureString(((System.Windows.Forms.Control)passwordTextBox).Text));
-                    AppSettings.Default.EmeraldUserName = CredentialProtector.ProtectSecureString(CredentialProtector.ToSecureString(((System.Windows.Forms.Control)usernameTextBox).Text));
-                    ((System.Configuration.ApplicationSettingsBase)AppSettings.Default).Save();
-                    ((System.Windows.Forms.Form)this).Close();
+                    AppSettings.Default.password = CredentialProtector.ProtectSecureString(CredentialProtector.ToSecureString(passwordTextBox.Text));
+                    AppSettings.Default.EmeraldUserName = CredentialProtector.ProtectSecureString(CredentialProtector.ToSecureString(usernameTextBox.Text));
+                    AppSettings.Default.Save();
+                    Close();
                 }
                 else if (!sessionManager.IsSessionActive())
                 {
-                    ((System.Windows.Forms.Form)this).Close();
+                    Close();
                 }
                 else
                 {
@@ -188,14 +188,14 @@ namespace App.Connections
                     usernameTextBox.Clear();
                     passwordTextBox.Clear();
                     rememberCheckBox.Checked = false;
-                    ((System.Windows.Forms.Control)loginButton).Enabled = true;
+                    loginButton.Enabled = true;
                 }
             }
             catch (Exception ex)
             {
                 // Errors are logged and end here, since OnLoginClick is async void and nothing
                 // above it could catch them.
-                Logger.AppLogger.Error((object)(StringTable.GetString894() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetString894() + ex.ToString());
             }
         }
 
@@ -205,9 +205,9 @@ namespace App.Connections
             {
                 // With an empty password no request is made and LoginSucceeded keeps its prior
                 // value. The notice closes itself after 5000 ms, that is five seconds.
-                if (((System.Windows.Forms.Control)passwordTextBox).Text != string.Empty)
+                if (passwordTextBox.Text != string.Empty)
                 {
-                    LoginSucceeded = await sessionManager.LoginAsync(lastUsername, ((System.Windows.Forms.Control)passwordTextBox).Text);
+                    LoginSucceeded = await sessionManager.LoginAsync(lastUsername, passwordTextBox.Text);
                 }
                 else
                 {
@@ -216,7 +216,7 @@ namespace App.Connections
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetString895() + ex.ToString());
             }
         }
 
@@ -224,11 +224,11 @@ namespace App.Connections
         {
             try
             {
-                LoginSucceeded = await sessionManager.LoginWithRetryAsync(lastUsername, ((System.Windows.Forms.Control)passwordTextBox).Text, allowRetry, saveCredentials);
+                LoginSucceeded = await sessionManager.LoginWithRetryAsync(lastUsername, passwordTextBox.Text, allowRetry, saveCredentials);
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetString895() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetString895() + ex.ToString());
             }
         }
 
@@ -244,11 +244,11 @@ namespace App.Connections
                 {
                     AppSettings.Default.RememberEmeraldCredentials = false;
                 }
-                ((System.Configuration.ApplicationSettingsBase)AppSettings.Default).Save();
+                AppSettings.Default.Save();
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetText187() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetText187() + ex.ToString());
             }
         }
 
@@ -276,11 +276,11 @@ namespace App.Connections
                 {
                     ShouldClose = true;
                 }
-                ((System.Windows.Forms.Form)this).Close();
+                Close();
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetText188() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetText188() + ex.ToString());
             }
         }
 
@@ -288,16 +288,16 @@ namespace App.Connections
         {
             try
             {
-                if (e.KeyCode == System.Windows.Forms.Keys.Return && ((System.Windows.Forms.Control)loginButton).Enabled)
+                if (e.KeyCode == System.Windows.Forms.Keys.Return && loginButton.Enabled)
                 {
                     // Pressing Enter in the password box follows the same path as clicking the
                     // login button, and like the button does nothing while a login is pending.
-                    OnLoginClick(sender, (EventArgs)e);
+                    OnLoginClick(sender, e);
                 }
             }
             catch (Exception ex)
             {
-                Logger.AppLogger.Error((object)(StringTable.GetText189() + ((object)ex).ToString()));
+                Logger.AppLogger.Error(StringTable.GetText189() + ex.ToString());
             }
         }
 
@@ -305,7 +305,7 @@ namespace App.Connections
         {
             try
             {
-                ((System.Windows.Forms.Control)loginButton).Enabled = true;
+                loginButton.Enabled = true;
             }
             catch (Exception ex)
             {

@@ -98,7 +98,7 @@ namespace App.Tests
         public async Task DemoConnectionStartsTheClientOnItsRdpFileAndClosingEndsIt()
         {
             RemoteSessionManager manager = NewManager();
-            Assert.True(manager.ExitDemoMode());
+            Assert.True(manager.LoadDemoMode());
 
             Assert.True(await manager.ConnectAsync("Studio B"));
             WaitFor(() => !manager.IsBusy());
@@ -132,7 +132,7 @@ namespace App.Tests
         public async Task ClientEndedByItselfIsReportedToTheForm()
         {
             RemoteSessionManager manager = NewManager();
-            manager.ExitDemoMode();
+            manager.LoadDemoMode();
             Assert.True(await manager.ConnectAsync("Control Room"));
             WaitFor(() => !manager.IsBusy());
 
@@ -174,12 +174,12 @@ namespace App.Tests
             Assert.False(manager.IsBoxillaMode());
             Assert.False(manager.IsIdle());
 
-            manager.ExitDemoMode();
+            manager.LoadDemoMode();
             Assert.True(manager.IsDemoMode());
             Assert.False(manager.IsBoxillaMode());
 
             // A failed server sign-in leaves neither mode on.
-            manager.EnterDemoMode();
+            manager.LeaveDemoMode();
             Assert.False(await manager.LoginAsync("user", "password"));
             Assert.False(manager.IsDemoMode());
             Assert.False(manager.IsBoxillaMode());
