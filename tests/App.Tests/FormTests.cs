@@ -182,11 +182,11 @@ namespace App.Tests
                 {
                     ClickRow(connected, row);
                     // A closed client's name may come back through the ended-session callback.
-                    for (int wait = 0; wait < 100 && connected.Items.Count > row; wait++)
+                    SessionTests.WaitFor(() =>
                     {
                         Application.DoEvents();
-                        System.Threading.Thread.Sleep(50);
-                    }
+                        return connected.Items.Count <= row;
+                    });
                     Assert.Equal(row, connected.Items.Count);
                 }
                 Assert.All(sessions, session => Assert.True(session.IsExited()));

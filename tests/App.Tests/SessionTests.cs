@@ -86,7 +86,7 @@ namespace App.Tests
             return new RemoteSessionManager(name => { lock (ended) ended.Add(name); }, (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
         }
 
-        private static void WaitFor(Func<bool> condition)
+        internal static void WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 100 && !condition(); i++)
             {
