@@ -112,7 +112,10 @@ namespace App.Connections
             process.Exited += (sender, e) =>
             {
                 heartbeatTimer?.Dispose();
-                processEnded?.Invoke(name);
+                // Exited is raised under the process's lock, which WaitForExit and HasExited take
+                // too. The end is told from a pool thread, so a form that waits here for its own
+                // thread cannot deadlock with that thread waiting on this process.
+                ThreadPool.QueueUserWorkItem(state => processEnded?.Invoke(name));
             };
             process.Start();
             rdpProcess = process;

@@ -76,10 +76,7 @@ namespace App.Tests
         private static List<RdpConnection> WaitForClients(ConnectionForm form)
         {
             RemoteSessionManager manager = Member<RemoteSessionManager>(form, "connectionList");
-            while (manager.IsBusy())
-            {
-                System.Threading.Thread.Sleep(50);
-            }
+            SessionTests.WaitFor(() => !manager.IsBusy());
             return manager.ActiveConnections.ToList();
         }
 

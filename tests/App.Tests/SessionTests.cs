@@ -143,6 +143,25 @@ namespace App.Tests
         }
 
         [Fact]
+        public async Task EndIsReportedOutsideTheLockThatWaitForExitTakes()
+        {
+            // Like the form's Invoke, the report waits for another thread, and that thread takes the
+            // lock that WaitForExit and HasExited take while the form closes the client.
+            RdpConnection connection = null;
+            bool reported = false;
+            RemoteSessionManager manager = new RemoteSessionManager(name => reported = Task.Run(() => { lock (connection.rdpProcess) { } }).Wait(5000), (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
+            manager.LoadDemoMode();
+            Assert.True(await manager.ConnectAsync("Edit Suite"));
+            WaitFor(() => !manager.IsBusy());
+            connection = manager.ActiveConnections.Single();
+
+            Assert.True(connection.CloseProcess());
+
+            WaitFor(() => reported);
+            Assert.True(reported);
+        }
+
+        [Fact]
         public void MissedHeartbeatsTripAtMaxMissedHeartbeats()
         {
             RemoteSessionManager manager = NewManager();
