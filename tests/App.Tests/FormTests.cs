@@ -127,17 +127,22 @@ namespace App.Tests
         }
 
         /// <summary>
+        /// Hands the list box a window message, as the message loop does.
+        /// </summary>
+        private static void Send(ListBox list, int message, int wParam, IntPtr lParam)
+        {
+            typeof(ListBox).GetMethod("WndProc", Members).Invoke(list, new object[] { Message.Create(list.Handle, message, (IntPtr)wParam, lParam) });
+        }
+
+        /// <summary>
         /// Sends the list box the window messages of a left click on the row.
         /// </summary>
         private static void ClickRow(ListBox list, int row)
         {
             Rectangle item = list.GetItemRectangle(row);
             IntPtr point = (IntPtr)(((item.Y + 5) << 16) | (item.X + 5));
-            foreach (int message in new[] { 0x201, 0x202 })
-            {
-                object[] args = { Message.Create(list.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), point) };
-                typeof(ListBox).GetMethod("WndProc", Members).Invoke(list, args);
-            }
+            Send(list, 0x201, 1, point);
+            Send(list, 0x202, 0, point);
         }
 
         [Fact]
@@ -172,9 +177,8 @@ namespace App.Tests
                 Assert.Equal(new[] { names[1], names[2] }, Items(available));
                 List<RdpConnection> sessions = WaitForClients(form);
                 // Two Down keys leave the list's position on the bottom row before it is closed.
-                object[] down = { Message.Create(connected.Handle, 0x100, (IntPtr)0x28, IntPtr.Zero) };
-                typeof(ListBox).GetMethod("WndProc", Members).Invoke(connected, down);
-                typeof(ListBox).GetMethod("WndProc", Members).Invoke(connected, down);
+                Send(connected, 0x100, 0x28, IntPtr.Zero);
+                Send(connected, 0x100, 0x28, IntPtr.Zero);
                 for (int row = 1; row >= 0; row--)
                 {
                     ClickRow(connected, row);

@@ -81,9 +81,9 @@ namespace App.Tests
     {
         private readonly List<string> ended = new List<string>();
 
-        private RemoteSessionManager NewManager()
+        private RemoteSessionManager NewManager(Callbacks.TextCallback processEnded = null)
         {
-            return new RemoteSessionManager(name => { lock (ended) ended.Add(name); }, (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
+            return new RemoteSessionManager(processEnded ?? (name => { lock (ended) ended.Add(name); }), (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
         }
 
         internal static void WaitFor(Func<bool> condition)
@@ -149,7 +149,7 @@ namespace App.Tests
             // lock that WaitForExit and HasExited take while the form closes the client.
             RdpConnection connection = null;
             bool reported = false;
-            RemoteSessionManager manager = new RemoteSessionManager(name => reported = Task.Run(() => { lock (connection.rdpProcess) { } }).Wait(5000), (name, index) => { }, () => { }, (name, all, restart, logOut) => { });
+            RemoteSessionManager manager = NewManager(name => reported = Task.Run(() => { lock (connection.rdpProcess) { } }).Wait(5000));
             manager.LoadDemoMode();
             Assert.True(await manager.ConnectAsync("Edit Suite"));
             WaitFor(() => !manager.IsBusy());
